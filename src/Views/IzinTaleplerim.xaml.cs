@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using MobileApp.Provider;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace MobileApp.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class IzinTaleplerim : ContentPage
+    {
+        private readonly ServiceManager _manager = new ServiceManager();
+        public IzinTaleplerim()
+        {
+            InitializeComponent();
+
+            // LoadData is async void, so the constructor returns before the list is filled, and
+            // the page first appears empty.
+            LoadData();
+        }
+
+        private async void LoadData()
+        {
+            try
+            {
+                var res = await _manager.GetIzinTalepList();
+                // On failure the method returns silently and the list keeps whatever it showed
+                // before.
+                if (res.IsFailure) return;
+
+                var model = res.Data;
+
+                // An empty result also leaves ItemsSource untouched, so no rows are cleared.
+                if (model.Any())
+                {
+                    var Liste = new List<DisplayIzinTalep>();
+
+                    // The newest start date comes first. Dates are printed as dd.MM.yyyy, so each
+                    // row reads as type, start, return date and day count.
+                    foreach (var item in model.OrderByDescending(x => x.BaslamaTarih))
+                    {
+                        var hareketListesi = new DisplayIzinTalep
+                        {
+                            Text = item.IzinTip.Ad + " " + Convert.ToDateTime(item.BaslamaTarih).ToString("dd.MM.yyyy") + " - " + Convert.ToDateTime(item.IseBaslamaTarih).ToString("dd.MM.yyyy") + " " + item.Gun + " Gün",
+                            Detail = item.OnaySira
+                        };
+
+                        // Statuses 0, 1 and 2 all show the waiting icon, 3 shows rejected and 4
+                        // approved. Any other value leaves ImagePath null, so the row has no icon.
+                        switch (item.OnayStatus)
+                        {
+                            case 0:
+                                hareketListesi.ImagePath = "Wait.png";
+                                break;
+                            case 1:
+                                hareketListesi.ImagePath = "Wait.png";
+                                break;
+                            case 2:
+                                hareketListesi.ImagePath = "Wait.png";
+                                break;
+                            case 3:
+                                hareketListesi.ImagePath = "Cross.png";
+                                break;
+                            case 4:
+                                hareketListesi.ImagePath = "Check.png";
+                                break;
+                        }
+                        Liste.Add(hareketListesi);
+                    }
+
+                    // This replaces the {Binding} set in XAML, so later BindingContext changes no
+                    // longer feed the list.
+                    LstIzinler.ItemsSource = Liste;
+                }
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e);
+                // The exception is rethrown after logging, so a conversion or binding error is not
+                // swallowed here.
+                throw;
+            }
+        }
+
+
+        public class DisplayIzinTalep
+        {
+            public string ImagePath
+            {
+                get;
+                set;
+            }
+
+            public string Text
+            {
+                get;
+                set;
+            }
+            public string Detail
+            {
+                get;
+                set;
+            }
+
+        }
+
+
+        public class DynamicTemplate : ImageCell
+        {
+            /// <summary>
+            /// Cells can be reused for other items, so the content is rebuilt every time the
+            /// binding context changes.
+            /// </summary>
+            protected override void OnBindingContextChanged()
+            {
+                base.OnBindingContextChanged();
+
+                // Members are resolved at run time, so the bound item must expose IzinTip,
+                // BaslamaTarih, IseBaslamaTarih, Gun and OnaySira. A missing member throws a
+                // RuntimeBinderException when the cell binds.
+                dynamic item = BindingContext;
+                Text = item.IzinTip.Ad + " " + Convert.ToDateTime(item.BaslamaTarih).ToString("dd.MM.yyyy") + " - " + Convert.ToDateTime(item.IseBaslamaTarih).ToString("dd.MM.yyyy") + " " + item.Gun + " Gün";
+                Detail = item.OnaySira;
+
+                // This cell always shows the approved icon, whatever the item's OnayStatus.
+                ImageSource = "Check.png";
+            }
+        }
+        public class DynamicTemplateLayout : ViewCell
+        {
+            protected override void OnBindingContextChanged()
+            {
+                base.OnBindingContextChanged();
+
+                dynamic item = BindingContext;
+
+                // An item with no IzinTip is drawn as an entitlement row, a single red label,
+                // instead of a four-column leave row.
+                if (item.IzinTip != null)
+                {
+                    var stack = new Grid
+                    {
+                        ColumnSpacing = 5
+
+                    };
+                    // Four equal star columns give the type, start, return and day labels a
+                    // quarter of the width each.
+                    stack.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                    stack.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                    stack.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                    stack.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+
+
+                    var label = new Label() { Text = item.IzinTip.Ad, VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
+                    var label3 = new Label() { Text = Convert.ToDateTime(item.BaslamaTarih).ToString("dd.MM.yyyy"), VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
+                    var label4 = new Label() { Text = Convert.ToDateTime(item.IseBaslamaTarih).ToString("dd.MM.yyyy"), VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
+                    var label5 = new Label() { Text = item.Gun + " Gün", VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
+
+                    stack.Children.Add(label, 0, 0);
+                    stack.Children.Add(label3, 1, 0);
+                    stack.Children.Add(label4, 2, 0);
+                    stack.Children.Add(label5, 3, 0);
+
+                    View = stack;
+                }
+                else
+                {
+                    var label = new Label()
+                    {
+                        BackgroundColor = Color.GhostWhite, TextColor = Color.Red, Text = "İzin Hakkı (" + Convert.ToDateTime(item.BaslamaTarih).ToString("dd.MM.yyyy") + ") " +
+                                                                                    item.Gun + " Gün", VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand
+                    };
+
+                    View = label;
+                }
+
+            }
+        }
+    }
+}
