@@ -1,6 +1,5 @@
 using MobileApp.Models;
 using MobileApp.Provider;
-using MobileApp.UC;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 using static MobileApp.Helpers.BasicDisplayEditor;
 using MobileApp.Models;
-using static MobileApp.Helpers.CustomAlert;
 using Plugin.Geolocator;
 using Xamarin.Essentials;
 using Plugin.Geolocator.Abstractions;

@@ -1,18 +1,16 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using MobileApp.Helper;
-using MobileApp.Helper.CustomAlert;
 using System.Threading.Tasks;
 using Plugin.Settings;
 using Plugin.Settings.Abstractions;
 using MobileApp.Views;
-using MobileApp.DAL;
 using MobileApp.Models;
 using MobileApp.Ex;
-using Xamarin.Essentials;
-using Plugin.Geolocator;
-using Acr.UserDialogs;
+using System.IO;
+using System.Linq;
+using MobileApp.Enums;
+using MobileApp.Provider;
 using ImageCircle.Forms.Plugin.Abstractions;
 
 namespace MobileApp.Views
@@ -24,22 +22,29 @@ namespace MobileApp.Views
 
 		/// <summary>
 		/// Runs the whole page setup before the first display: controls are built, the notification
-		/// list is fetched, the grids are set to their start state and the header labels get the
-		/// stored employee's name and title.
+		/// grids are set to their start state, and the employee is loaded from the server for the
+		/// header and the pages opened from here.
 		/// </summary>
 		public HomePage ()
 		{
 			// Must run first, because every later statement in this constructor uses fields that
 			// this method creates; calling them earlier throws a NullReferenceException.
 			InitializeComponent();
-			NotificationDAL.GetAll(true);
-			// Not awaited, so the constructor goes on while it runs; its body has no await, so in
-			// practice it finishes before the labels below are set.
 			getKullaniciYetki();
-			// With no stored first and last name this shows a single space, because the separator
-			// is always added.
-			LblPersonelAd.Text = AppSettings.PersonelAdi + " " + AppSettings.PersonelSoyadi;
-			LblUnvanAd.Text = AppSettings.PersonelUnvanAd;
+			// Not awaited, so the constructor returns before the header is filled.
+			LoadProfile();
+		}
+
+		private async void LoadProfile()
+		{
+			_mobileProfile = (await _manager.GetProfile()).Data;
+			LblPersonelAd.Text = _mobileProfile.AdSoyad;
+			LblUnvanAd.Text = _mobileProfile.UnvanAd;
+			if (_mobileProfile.ProfilFoto != null)
+				ImgPersonel.Source = ImageSource.FromStream(() => new MemoryStream(_mobileProfile.ProfilFoto));
+			else
+				ImgPersonel.Source = "person.png";
+			await GetNotificationInfo();
 		}
 
 		/// <summary>
@@ -108,8 +113,7 @@ namespace MobileApp.Views
 			logoutLayout.Children.Add(LogoutImageButton);
 			Grid.SetRow(logoutLayout, 0);
 
-			// The photo is never given a Source on this page, so only the white border shows
-			// unless other code sets it.
+			// LoadProfile gives the photo its Source once the employee is loaded.
 			ImgPersonel = new CircleImage
 			{
 				HorizontalOptions = LayoutOptions.Center,
@@ -176,7 +180,7 @@ namespace MobileApp.Views
 
 		/// <summary>
 		/// The main menu grid has rows in the ratio 4:1:4:1, each an image row followed by a label
-		/// row, and three equal columns. Only cell (0,0) and its label are filled.
+		/// row, and three equal columns: six tiles, each with its label below.
 		/// </summary>
 		private View CreateMainGrid()
 		{
@@ -221,7 +225,32 @@ namespace MobileApp.Views
 				VerticalOptions = LayoutOptions.Start
 			};
 			GrdMain.Children.Add(MenuItem_Timeline_Label, 0, 1);
+
+			AddMainTile("AnaSayfaIzin.png", Izinler_OnTapped, "İzinler", 1, 0);
+			AddMainTile("AnaSayfaFazlaMesai.png", FazlaMesai_OnTapped, "Fazla Mesai", 2, 0);
+			AddMainTile("AnaSayfaSelfServis.png", SelfServis_OnTapped, "Self Servis", 0, 2);
+			AddMainTile("AnaSayfaIkKokpit.png", IkKokpit_OnTapped, "İK Kokpit", 1, 2);
+			AddMainTile("AnaSayfaDiger.png", Diger_OnTapped, "Diğer", 2, 2);
 			return GrdMain;
+		}
+
+		private void AddMainTile(string source, EventHandler onTapped, string text, int column, int row)
+		{
+			GrdMain.Children.Add(WithTap(new Image
+			{
+				Source = source,
+				VerticalOptions = LayoutOptions.FillAndExpand,
+				HorizontalOptions = LayoutOptions.FillAndExpand
+			}, onTapped), column, row);
+			GrdMain.Children.Add(new Label
+			{
+				Text = text,
+				FontSize = 18,
+				TextColor = TitleColor,
+				FontFamily = "sans-serif-medium",
+				HorizontalOptions = LayoutOptions.Center,
+				VerticalOptions = LayoutOptions.Start
+			}, column, row + 1);
 		}
 
 		/// <summary>
@@ -496,258 +525,124 @@ namespace MobileApp.Views
 			}, onTapped);
 		}
 
-		/// <summary>
-		/// The request is saved through the data layer first, and only a result with a non-null Key
-		/// opens the form. A null result or a null key shows an error instead.
-		/// </summary>
 		void Durum_OnTapped(object sender, EventArgs e)
 		{
-			DependencyService.Get<IVoice>().ShowAndHide("Talep oluşturuluyor");
-			Vibration.Vibrate();
-			var talepdal = new PersonalDegisiklikTalepDAL();
-			var talep = talepdal.Insert(new PersonelDegisiklikTalep() { Key = "new" });
-			// Navigation is not awaited here, so an exception it throws is not caught in this
-			// handler.
-			if (talep?.Key != null)
-				Navigation.PushAsync(new DegisiklikTalep(talep.Key));
-			else
-				DependencyService.Get<IVoice>().ShowError("Talep oluşturulamadı");
+			OpenMessages(MessageType.DurumDegisikligi);
 		}
 
 		void Talepler_OnTapped(object sender, EventArgs e)
 		{
-			Vibration.Vibrate();
-			Navigation.PushAsync(new DegisiklikTalepList());
+			Navigation.PushAsync(new IzinTaleplerim());
 		}
 
-		async void Belge_OnTapped(object sender, EventArgs e)
+		void Belge_OnTapped(object sender, EventArgs e)
 		{
-			Vibration.Vibrate();
-			await Navigation.PushAsync(new BelgeTalep());
+			OpenMessages(MessageType.Belge);
 		}
 
-		async void Onay_OnTapped(object sender, EventArgs e)
+		void Onay_OnTapped(object sender, EventArgs e)
 		{
-			Vibration.Vibrate();
-			await Navigation.PushAsync(new Onaylar());
+			OpenMessages(MessageType.Onay);
+		}
+
+		/// <summary>
+		/// Opens the employee's messages of one kind, newest first.
+		/// </summary>
+		async void OpenMessages(MessageType messageType)
+		{
+			var mesajlar = await _manager.PersonelMesaj();
+			await Navigation.PushAsync(new ListPage(mesajlar.Data.Where(x => x.MessageType == messageType)
+				.OrderByDescending(x => x.MessageDate), _mobileProfile));
 		}
 
 		void YeniIzin_OnTapped(object sender, EventArgs e)
 		{
-			DependencyService.Get<IVoice>().ShowAndHide("Talep oluşturuluyor");
-			Vibration.Vibrate();
-			var yeniIzinDal = new YeniIzinTalepDAL();
-			var talep = yeniIzinDal.Insert(new YeniIzinTalep())?.Key;
-			if (talep != null)
-				Navigation.PushAsync(new YeniIzin(talep));
-			else
-				DependencyService.Get<IVoice>().ShowError("Talep oluşturulamadı");
+			Navigation.PushAsync(new IzinTipSecim(_mobileProfile));
 		}
 
 		void GecmisIzin_OnTapped(object sender, EventArgs e)
 		{
-			Vibration.Vibrate();
-			Navigation.PushAsync(new GecmisIzinler());
-		}
-
-		/// <summary>
-		/// The Eula flag and the token are cleared before the main page is replaced. A new login
-		/// then starts from the agreement step with no stored authorization.
-		/// </summary>
-		async void LogoutImageButton_Clicked(object sender, EventArgs e)
-		{
-			Vibration.Vibrate();
-			AppSettings.Eula = false;
-			AppSettings.Authorization = "";
-			NotificationDAL.ClearNotifications();
-			AppEntry.Current.MainPage = new NavigationPage(new LoginPage(false));
+			Navigation.PushAsync(new GecmisIzin());
 		}
 
 		void GecmisFazlaMesai_OnTapped(object sender, EventArgs e)
 		{
-			Vibration.Vibrate();
 			Navigation.PushAsync(new GecmisFazlaMesailer());
 		}
 
 		void FazlaMesaiTalepler_OnTapped(object sender, EventArgs e)
 		{
-			Vibration.Vibrate();
-			Navigation.PushAsync(new FazlaMesaiTalepler());
+			Navigation.PushAsync(new FazlaMesaiTaleplerim());
 		}
 
 		void FazlaMesaiYeni_OnTapped(object sender, EventArgs e)
 		{
-			DependencyService.Get<IVoice>().ShowAndHide("Talep oluşturuluyor");
-			Vibration.Vibrate();
-			var fazlaMesaiTalepDal = new FazlaMesaiTalepDAL();
-			var talep = fazlaMesaiTalepDal.Insert(new FazlaMesaiTalep())?.Key;
-			if (talep != null)
-				Navigation.PushAsync(new FazlaMesaiTalep(talep));
-			else
-				DependencyService.Get<IVoice>().ShowError("Talep oluşturulamadı");
-		}
-
-		/// <summary>
-		/// The finally block always resets _hasLocationShown, even after return. So the flag blocks
-		/// a second error alert only while the first one is still open.
-		/// </summary>
-		async void Konum_OnTapped(object sender, EventArgs e)
-		{
-			try
-			{
-				var hasPermission = await CheckPermissions();
-				if (!hasPermission)
-				{
-					await DisplayAlert("Konum Servisi", "Konum servisine erişilemiyor. Lütfen konum erişim yetkilerini açınız", "Tamam");
-					return;
-				}
-
-				UserDialogs.Instance.ShowLoading("Konumunuz alınıyor...");
-				var locationService = new LocationService();
-				var locator = CrossGeolocator.Current;
-				// Accuracy is in metres. GetLastKnownLocationAsync may return null when there is
-				// no cached fix; the null access then throws, and the catch block shows the
-				// message.
-				locator.DesiredAccuracy = 30;
-				var position = await locator.GetLastKnownLocationAsync();
-				var coordinate = new PersonelKoordinat()
-				{
-					x = position.Latitude,
-					y = position.Longitude
-				};
-				var response = await locationService.UpdatePersonelLocation(AppSettings.PersonelKey, coordinate);
-				// The service reports success only with the string "1". Any other value shows its
-				// error text and skips the success alert.
-				if (response.islemSonuc != "1")
-				{
-					await DisplayAlert("Hata", response.hataAciklama, "Tamam");
-					return;
-				}
-				await UserDialogs.Instance.AlertAsync(new AlertConfig()
-				{
-					Title = "Konum",
-					Message = "Konumunuz başarılı şekilde alındı"
-				});
-
-			}
-			catch (Exception ex)
-			{
-				if (_hasLocationShown)
-					return;
-				_hasLocationShown = true;
-				await DisplayAlert("Hata", ex.Message, "Tamam");
-			}
-			finally
-			{
-				_hasLocationShown = false;
-				UserDialogs.Instance.HideLoading();
-			}
-		}
-
-		/// <summary>
-		/// Returns true only when the location service is already granted, or when the prompt is
-		/// granted. Any other status leads to one request.
-		/// </summary>
-		public async Task<bool> CheckPermissions()
-		{
-			var permissionHelper = new Helper.Permissions();
-			var status = await permissionHelper.CheckLocationServiceAsync();
-			var hasPermission = false;
-			if (status == PermissionStatus.Unknown || status == PermissionStatus.Unknown)
-			{
-				var _PermissionStatus = await permissionHelper.RequestLocationServiceAsync();
-				if (_PermissionStatus == PermissionStatus.Granted)
-				{
-					hasPermission = true;
-				}
-			}
-			else if (status != PermissionStatus.Granted)
-			{
-				var permissionStatus = await permissionHelper.RequestLocationServiceAsync();
-				if (permissionStatus == PermissionStatus.Granted)
-				{
-					hasPermission = true;
-				}
-			}
-			else
-			{
-				hasPermission = true;
-			}
-
-			return hasPermission;
-		}
-
-		private void BelgeTalep_OnTapped(object sender, EventArgs e)
-		{
-
-			DependencyService.Get<IVoice>().ShowAndHide("Talep oluşturuluyor");
-			Vibration.Vibrate();
-			var talepdal = new BelgeTalepDAL();
-			var talep = talepdal.Insert(new BelgeTalep()
-			{
-				Key = "new"
-			});
-			if (talep?.Key != null)
-				Navigation.PushAsync(new BelgeTalepFormu(talep.Key));
-			else
-				DependencyService.Get<IVoice>().ShowError("Talep oluşturulamadı");
-		}
-
-		private async void DigerGeri_OnClicked(object sender, EventArgs e)
-		{
-			Vibration.Vibrate();
-			// The fade-out and fade-in run at the same time. The rotation to 270 and then to 360
-			// turns the main grid edge-on and back, so it comes into view during the second half
-			// of the turn.
-			await Task.WhenAll(GrdDiger.FadeTo(0), GrdMain.FadeTo(1));
-			GrdDiger.IsVisible = false;
-			await GrdMain.RotateYTo(270);
-			GrdMain.IsVisible = true;
-			await GrdMain.RotateYTo(360);
+			Navigation.PushAsync(new FazlaMesaiTalep(_mobileProfile));
 		}
 
 		private void IzinGeri_OnClicked(object sender, EventArgs e)
 		{
-			Vibration.Vibrate();
+			_mainPage = true;
 			GrdIzinler.IsVisible = false;
 			GrdMain.IsVisible = true;
+			Title = "Ana Sayfa";
 		}
 
 		private async void FazlaMesaiGeri_OnClicked(object sender, EventArgs e)
 		{
-			Vibration.Vibrate();
+			_mainPage = true;
 			await Task.WhenAll(GrdFazlaMesai.FadeTo(0), GrdMain.FadeTo(1));
 			GrdFazlaMesai.IsVisible = false;
 			await GrdMain.RotateXTo(360);
 			GrdMain.IsVisible = true;
 			await GrdMain.RotateXTo(360);
+			Title = "Ana Sayfa";
 		}
 
-		async void Notifications_OnTapped(object sender, EventArgs e)
+		void Notifications_OnTapped(object sender, EventArgs e)
 		{
-			Vibration.Vibrate();
-			await Navigation.PushAsync(new TimelinePage());
+			OpenPanel(GrdOnaylar, "Timeline");
+		}
+
+		void Izinler_OnTapped(object sender, EventArgs e)
+		{
+			OpenPanel(GrdIzinler, "İzinler");
+		}
+
+		void FazlaMesai_OnTapped(object sender, EventArgs e)
+		{
+			OpenPanel(GrdFazlaMesai, "Fazla Mesai");
+		}
+
+		void Geri_OnTapped(object sender, EventArgs e)
+		{
+			ClosePanel(GrdOnaylar);
 		}
 
 		/// <summary>
-		/// Hides the badge and clears its text when the count is zero or below. Any failure shows a
-		/// general alert instead of the exception text.
+		/// ListPage marks the messages it shows as read, so the badges are counted again each time
+		/// the page shows.
+		/// </summary>
+		protected override async void OnAppearing()
+		{
+			base.OnAppearing();
+			if (_mobileProfile != null)
+				await GetNotificationInfo();
+		}
+
+		/// <summary>
+		/// Each badge shows its count of unread messages and is hidden at zero; the timeline badge
+		/// counts all kinds. Any failure shows a general alert instead of the exception text.
 		/// </summary>
 		async Task GetNotificationInfo()
 		{
 			try
 			{
-				var notificationCount = await NotificationDAL.GetNotificationCount();
-				if (notificationCount > 0)
-				{
-					FrmTimeline.IsVisible = true;
-					LblTimeline.Text = notificationCount.ToString();
-				}
-				else
-				{
-					FrmTimeline.IsVisible = false;
-					LblTimeline.Text = "";
-				}
+				var okunmamis = (await _manager.PersonelMesaj()).Data.Where(x => !x.IsRead).ToList();
+				ShowBadge(FrmTimeline, LblTimeline, okunmamis.Count);
+				ShowBadge(FrmOnay, LblOnay, okunmamis.Count(x => x.MessageType == MessageType.Onay));
+				ShowBadge(FrmBelge, LblBelge, okunmamis.Count(x => x.MessageType == MessageType.Belge));
+				ShowBadge(FrmDurumDegisikligi, LblDurumDegisikligi, okunmamis.Count(x => x.MessageType == MessageType.DurumDegisikligi));
 			}
 			catch (Exception ex)
 			{
@@ -755,9 +650,22 @@ namespace MobileApp.Views
 			}
 		}
 
+		private static void ShowBadge(Frame badge, Label countLabel, int count)
+		{
+			if (count > 0)
+			{
+				badge.IsVisible = true;
+				countLabel.Text = count.ToString();
+			}
+			else
+			{
+				badge.IsVisible = false;
+				countLabel.Text = "";
+			}
+		}
+
 		/// <summary>
-		/// Sets the start visibility of the grids and badges. GrdMain is set to true and then to
-		/// false, so the main grid ends up hidden.
+		/// Sets the start visibility of the grids and badges: only the main grid shows.
 		/// </summary>
 		async void getKullaniciYetki()
 		{
@@ -766,7 +674,6 @@ namespace MobileApp.Views
 				GrdIzinler.IsVisible = false;
 				GrdMain.IsVisible = true;
 				GrdOnaylar.IsVisible = false;
-				GrdMain.IsVisible = false;
 				FrmDurumDegisikligi.IsVisible = false;
 				FrmBelge.IsVisible = false;
 				FrmOnay.IsVisible = false;
@@ -774,12 +681,13 @@ namespace MobileApp.Views
 			}
 			catch (Exception ex)
 			{
-
-				Logger.Log($"Exception: Method: {"getKullaniciYetki"} / Message: {ex.Message}");
+				Console.WriteLine($"Exception: Method: {"getKullaniciYetki"} / Message: {ex.Message}");
 			}
 		}
 
-		private bool _hasLocationShown;
+		private readonly ServiceManager _manager = new ServiceManager();
+		private MobileProfile _mobileProfile;
+		private bool _mainPage = true;
 
 		private HomePage PgMain;
 		private ImageButton LogoutImageButton;

@@ -59,19 +59,24 @@ namespace MobileApp.Views
             return true;
         }
 
-        private async void Diger_OnTapped(object sender, EventArgs e)
+        private void Diger_OnTapped(object sender, EventArgs e)
+        {
+            OpenPanel(GrdDiger, "Diğer İşlemler");
+        }
+
+        private async void OpenPanel(Grid panel, string title)
         {
             // Cleared before the animation so a Back press during the fade already treats the page
             // as showing a panel.
             _mainPage = false;
             await GrdMain.FadeTo(0,200);
             GrdMain.IsVisible = false;
-            GrdDiger.IsVisible = true;
-            // GrdDiger may hold opacity 0 from an earlier Back press; resetting to 0 then fading
+            panel.IsVisible = true;
+            // The panel may hold opacity 0 from an earlier Back press; resetting to 0 then fading
             // to 1 makes it appear consistently.
-            await GrdDiger.FadeTo(0,0);
-            await GrdDiger.FadeTo(1,200);
-            Title = "Diğer İşlemler";
+            await panel.FadeTo(0,0);
+            await panel.FadeTo(1,200);
+            Title = title;
         }
 
         private void Konum_OnTapped(object sender, EventArgs e)
@@ -88,11 +93,16 @@ namespace MobileApp.Views
         {
         }
 
-        private async void DigerGeri_OnClicked(object sender, EventArgs e)
+        private void DigerGeri_OnClicked(object sender, EventArgs e)
+        {
+            ClosePanel(GrdDiger);
+        }
+
+        private async void ClosePanel(Grid panel)
         {
             _mainPage = true;
-            await GrdDiger.FadeTo(0,200);
-            GrdDiger.IsVisible = false;
+            await panel.FadeTo(0,200);
+            panel.IsVisible = false;
             GrdMain.IsVisible = true;
             await GrdMain.FadeTo(0,0);
             await GrdMain.FadeTo(1,200);

@@ -4,7 +4,6 @@ using System;
 using System.Linq;
 using System.Net.Http;
 using Newtonsoft.Json;
-using MobileApp.Resources;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 namespace MobileApp.Views
