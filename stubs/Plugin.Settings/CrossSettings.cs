@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
 using Plugin.Settings.Abstractions;
 
 namespace Plugin.Settings.Abstractions
@@ -29,11 +30,14 @@ namespace Plugin.Settings
     {
         private static readonly object Lock = new object();
 
+        // The file's own form, whatever JsonConvert.DefaultSettings the app sets.
+        private static readonly JsonSerializerSettings FileFormat = new JsonSerializerSettings { ContractResolver = new DefaultContractResolver() };
+
         private static string FilePath => Environment.GetEnvironmentVariable("MOBILEAPP_SETTINGS") ??
             Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "MobileApp", "settings.json");
 
         private static Dictionary<string, string> Load() => File.Exists(FilePath)
-            ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(FilePath))
+            ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(FilePath), FileFormat)
             : new Dictionary<string, string>();
 
         public string GetValueOrDefault(string key, string defaultValue, string fileName = null)
@@ -53,7 +57,7 @@ namespace Plugin.Settings
                 if (value == null) values.Remove(key);
                 else values[key] = value;
                 Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(FilePath)));
-                File.WriteAllText(FilePath, JsonConvert.SerializeObject(values));
+                File.WriteAllText(FilePath, JsonConvert.SerializeObject(values, FileFormat));
                 return true;
             }
         }
