@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Microsoft.AspNetCore.Builder;
+using MobileApp.Host;
+using Xunit;
+
+// Xamarin.Forms' state is global: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace MobileApp.Tests
+{
+    /// <summary>
+    /// Each test gets the HR server stand-in on a free loopback port, a phone with empty preferences,
+    /// and drives the app through the phone's commands.
+    /// </summary>
+    public abstract class PhoneTest : IDisposable
+    {
+        private readonly SynchronizationContext _context = SynchronizationContext.Current;
+        private readonly WebApplication _server;
+        protected readonly string Url;
+        protected Phone Phone;
+
+        protected PhoneTest(string today = null)
+        {
+            _server = HrServer.Program.Build(today == null
+                ? new[] { "--urls", "http://127.0.0.1:0" }
+                : new[] { "--urls", "http://127.0.0.1:0", "--today", today });
+            _server.StartAsync().Wait();
+            Url = _server.Urls.First() + "/";
+            Environment.SetEnvironmentVariable("MOBILEAPP_SETTINGS", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
+        }
+
+        protected string Start() => (Phone = Phone.Start(Url)).Screen();
+
+        protected string Do(string command) => Phone.Do(command);
+
+        protected string Tap(string text) => Do("tap " + Phone.Find(text));
+
+        protected string Type(string text, string value) => Do($"type {Phone.Find(text)} {value}");
+
+        protected string SignIn(string user, string password)
+        {
+            Start();
+            Type("(Kullanıcı Adı)", user);
+            Type("(Şifre)", password);
+            return Tap("LoginGirisBtn.png");
+        }
+
+        public void Dispose()
+        {
+            SynchronizationContext.SetSynchronizationContext(_context);
+            _server.StopAsync().Wait();
+        }
+    }
+}
