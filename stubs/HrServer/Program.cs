@@ -15,10 +15,10 @@ public class Program
     {
         var builder = WebApplication.CreateBuilder(args);
         builder.Logging.AddFilter("Microsoft", LogLevel.Warning);
+        builder.Services.AddSingleton(services => new Store(JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json"))).AsObject(),
+            builder.Configuration["today"] is string today ? Store.Date(today) : DateTime.Today, services.GetRequiredService<ILogger<Store>>()));
         var app = builder.Build();
-        var store = new Store(JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "seed.json"))).AsObject(),
-            app.Configuration["today"] is string today ? Store.Date(today) : DateTime.Today, app.Logger);
-        store.Map(app);
+        app.Services.GetRequiredService<Store>().Map(app);
         return app;
     }
 }
@@ -33,6 +33,9 @@ public class Store
     private readonly object _lock = new();
 
     public Store(JsonObject data, DateTime today, ILogger log) => (_data, _today, _log) = (data, today, log);
+
+    /// <summary>The data as it stands, tables by name.</summary>
+    public JsonObject Data => _data;
 
     public static DateTime Date(JsonNode node) => DateTime.ParseExact((string)node, "yyyy-MM-dd", CultureInfo.InvariantCulture);
     private static string Text(DateTime date) => date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);

@@ -1,6 +1,6 @@
 // Stand-in for Plugin.Permissions (not served by the registry): the device's permission prompts.
 // A permission is Unknown until asked; the device grants it on request unless a test has set
-// RefuseRequests.
+// RefuseRequests, which also stands for a permission the user has since taken back.
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Plugin.Permissions.Abstractions;
@@ -23,7 +23,7 @@ namespace Plugin.Permissions
         public bool RefuseRequests { get; set; }
 
         public Task<PermissionStatus> CheckPermissionStatusAsync(Permission permission) =>
-            Task.FromResult(_statuses.TryGetValue(permission, out var status) ? status : PermissionStatus.Unknown);
+            Task.FromResult(RefuseRequests ? PermissionStatus.Denied : _statuses.TryGetValue(permission, out var status) ? status : PermissionStatus.Unknown);
 
         public Task<Dictionary<Permission, PermissionStatus>> RequestPermissionsAsync(params Permission[] permissions)
         {

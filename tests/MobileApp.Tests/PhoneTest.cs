@@ -2,7 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
 using MobileApp.Host;
 using Xunit;
 
@@ -31,6 +33,8 @@ namespace MobileApp.Tests
             Url = _server.Urls.First() + "/";
             Environment.SetEnvironmentVariable("MOBILEAPP_SETTINGS", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
         }
+
+        protected JsonObject Data => _server.Services.GetRequiredService<HrServer.Store>().Data;
 
         protected string Start() => (Phone = Phone.Start(Url)).Screen();
 
