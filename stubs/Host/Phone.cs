@@ -220,12 +220,16 @@ namespace MobileApp.Host
             return screen.ToString();
         }
 
-        /// <summary>The number of the first element a user can act on whose line holds the text.</summary>
+        /// <summary>
+        /// The number of the first element a user can act on whose line holds the text, else of the
+        /// nearest one above the first line that holds it (a row that takes a tap).
+        /// </summary>
         public int Find(string text)
         {
-            var lines = Screen().Split('\n');
-            var line = lines.First(l => l.TrimStart().StartsWith("#") && l.Contains(text));
-            return int.Parse(line.TrimStart().Substring(1).Split(' ')[0]);
+            var lines = Screen().Split('\n').Select(l => l.TrimStart()).ToList();
+            var index = lines.FindIndex(l => l.StartsWith("#") && l.Contains(text));
+            if (index < 0) index = lines.FindLastIndex(lines.FindIndex(l => l.Contains(text)), l => l.StartsWith("#"));
+            return int.Parse(lines[index].Substring(1).Split(' ')[0]);
         }
 
         private string Act(View view, string text)
@@ -250,7 +254,9 @@ namespace MobileApp.Host
             switch (view)
             {
                 case Label label:
-                    if (!string.IsNullOrEmpty(label.Text)) Line(taps ? Act(view, label.Text) : label.Text);
+                    // Bold text, as an unread message shows, is starred.
+                    var text = label.FontAttributes.HasFlag(FontAttributes.Bold) ? "*" + label.Text + "*" : label.Text;
+                    if (!string.IsNullOrEmpty(label.Text)) Line(taps ? Act(view, text) : text);
                     break;
                 case SearchBar search:
                     Line(Act(view, "[search] " + (string.IsNullOrEmpty(search.Text) ? "(" + search.Placeholder + ")" : search.Text)));

@@ -31,8 +31,12 @@ namespace MobileApp.Tests
                 : new[] { "--urls", "http://127.0.0.1:0", "--today", today });
             _server.StartAsync().Wait();
             Url = _server.Urls.First() + "/";
-            Environment.SetEnvironmentVariable("MOBILEAPP_SETTINGS", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
+            NewDevice();
         }
+
+        /// <summary>A phone with empty preferences.</summary>
+        protected static void NewDevice() =>
+            Environment.SetEnvironmentVariable("MOBILEAPP_SETTINGS", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
 
         protected JsonObject Data => _server.Services.GetRequiredService<HrServer.Store>().Data;
 
@@ -46,6 +50,7 @@ namespace MobileApp.Tests
 
         protected string SignIn(string user, string password)
         {
+            NewDevice();
             Start();
             Type("(Kullanıcı Adı)", user);
             Type("(Şifre)", password);
