@@ -107,10 +107,9 @@ namespace MobileApp.Views
                 YarimGun = SwcYarimGun.IsToggled
             };
             
-            // Duzenle runs whether or not the call succeeds, before the return date below is
-            // updated.
+            // Duzenle runs whether or not the call succeeds, once the return date below is
+            // updated, since the single-day options depend on it.
             var sonuc = await _manager.GunHesapla(requestModel);
-            Duzenle();
             if (sonuc.IsSuccess)
             {
                 var data = sonuc.Data;
@@ -124,6 +123,7 @@ namespace MobileApp.Views
             {
                 await DisplayAlert("İzin günü hesaplanamadı!", string.Empty, "Tamam");
             }
+            Duzenle();
         }
 
         /// <summary>

@@ -130,6 +130,11 @@ namespace MobileApp.Host
             View Target() => _actions[int.Parse(words[1]) - 1];
             Run(() =>
             {
+                if (words.Length > 1 && int.TryParse(words[1], out _) && !Target().IsEnabled)
+                {
+                    _out.WriteLine("(not enabled)");
+                    return;
+                }
                 switch (words[0])
                 {
                     case "tap":

@@ -394,8 +394,10 @@ public class Store
             var (days, back) = CountDays(tip, start, end, (bool?)dto["yarimGun"] == true);
             return Ok(new JsonObject { ["gun"] = days, ["iseBaslamaTarihi"] = Text(back) });
         });
-        api.MapPost("/IzinKaydet/", async (HttpContext c) => SaveLeave(Me(c), await Body(c.Request), false));
-        api.MapPost("/IzinKaydetOzelKontrol/", async (HttpContext c) => SaveLeave(Me(c), await Body(c.Request), true));
+        // Block bodies: an expression-bodied async lambda on HttpContext would bind as a RequestDelegate
+        // and drop the answer.
+        api.MapPost("/IzinKaydet/", async (HttpContext c) => { return SaveLeave(Me(c), await Body(c.Request), false); });
+        api.MapPost("/IzinKaydetOzelKontrol/", async (HttpContext c) => { return SaveLeave(Me(c), await Body(c.Request), true); });
         api.MapPost("/GetKalanOzelHakedis/", (HttpContext c) => Ok(SpecialLeft(Me(c))));
         api.MapGet("/GetGecmisIzinler", (HttpContext c) =>
         {

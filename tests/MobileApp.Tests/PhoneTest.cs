@@ -44,6 +44,10 @@ namespace MobileApp.Tests
 
         protected string Do(string command) => Phone.Do(command);
 
+        /// <summary>The number of the n-th element a user can act on whose line holds the text.</summary>
+        protected int Nth(string text, int n) => Phone.Screen().Split('\n')
+            .Where(l => l.StartsWith("#") && l.Contains(text)).Select(l => int.Parse(l.Substring(1).Split(' ')[0])).ElementAt(n);
+
         protected string Tap(string text) => Do("tap " + Phone.Find(text));
 
         protected string Type(string text, string value) => Do($"type {Phone.Find(text)} {value}");
