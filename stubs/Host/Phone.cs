@@ -154,7 +154,11 @@ namespace MobileApp.Host
                         else ((CheckBox)Target()).IsChecked = !((CheckBox)Target()).IsChecked;
                         break;
                     case "select":
-                        ((ListView)Target()).NotifyRowTapped(int.Parse(Rest(2)), null);
+                        var list = (ListView)Target();
+                        var cell = list.TemplatedItems[int.Parse(Rest(2))];
+                        // A recycling list leaves binding a row's cell to its renderer.
+                        cell.BindingContext ??= list.ItemsSource.Cast<object>().ElementAt(int.Parse(Rest(2)));
+                        list.NotifyRowTapped(int.Parse(Rest(2)), cell);
                         break;
                     case "swipe":
                         foreach (var swipe in Target().GestureRecognizers.OfType<SwipeGestureRecognizer>())
@@ -280,6 +284,7 @@ namespace MobileApp.Host
                     break;
                 case Image image:
                     if (taps) Line(Act(view, "[image] " + Source(image.Source)));
+                    else if (view.Parent is View tappable && tappable.GestureRecognizers.OfType<TapGestureRecognizer>().Any()) Line("[image] " + Source(image.Source));
                     break;
                 case Switch toggle:
                     Line(Act(view, "[switch] " + (toggle.IsToggled ? "on" : "off")));
