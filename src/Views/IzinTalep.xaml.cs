@@ -138,7 +138,7 @@ namespace MobileApp.Views
             }
 
             Duzenle();
-            LblGun.Text = 0.5.ToString(CultureInfo.InvariantCulture);
+            LblGun.Text = SwcYarimGun.IsToggled ? 0.5.ToString(CultureInfo.InvariantCulture) : "1";
         }
 
         private void SwcSaatlik_OnToggled(object sender, ToggledEventArgs e)
@@ -399,7 +399,7 @@ namespace MobileApp.Views
 
             // The day count sent to the server is read back from the label, which holds either the
             // server's count, the half-day value or the hourly fraction.
-            var gun = Convert.ToDouble(LblGun.Text);
+            var gun = Convert.ToDouble(LblGun.Text, CultureInfo.InvariantCulture);
             // A zero count means hourly mode with no valid span or a range the server counted as
             // empty, and it is rejected.
             if (gun == 0)
@@ -447,7 +447,7 @@ namespace MobileApp.Views
             
 
             // Eğer Kalan Özel Hakediş söz konusu ise ikiye böl se seçilen izin tipini işle diğerini ekstra izin olarak ekle.
-            if (kalanOzelHakedis > 0 && kalanOzelHakedis < Convert.ToDouble(LblGun.Text))
+            if (kalanOzelHakedis > 0 && kalanOzelHakedis < Convert.ToDouble(LblGun.Text, CultureInfo.InvariantCulture))
             {
                 var msg = _secilenTip.Ad + " tipinde, " + DpckrBaslamaTarihi.Date.ToShortDateString() + " - " + DpckrIseBaslamaTarihi.Date.ToShortDateString() + " tarihleri arasında, toplam :" + LblGun.Text + " günlük izin talebiniz, kalan özel hakedişinizden fazla olduğu için 2 ayrı talep olarak kaydedilecektir. Talepler gönderilsin mi?";
                 var sonuc = await DisplayAlert("Onay", msg, "Tamam", "İptal");
@@ -543,7 +543,7 @@ namespace MobileApp.Views
                     }
 
                     // This rejects an end time equal to or before the start time.
-                    if (Convert.ToDouble(LblIzinSaat.Text) <= 0)
+                    if (Convert.ToDouble(LblIzinSaat.Text, CultureInfo.InvariantCulture) <= 0)
                     {
                         IsBusy = false;
                         await DisplayAlert("Hata", "Hatalı Saat Seçildi", "Ok");

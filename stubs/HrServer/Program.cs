@@ -40,6 +40,12 @@ public class Store
     public static DateTime Date(JsonNode node) => DateTime.ParseExact((string)node, "yyyy-MM-dd", CultureInfo.InvariantCulture);
     private static string Text(DateTime date) => date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
     private static string Tr(DateTime date) => date.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture);
+    /// <summary>An "HH:mm" hour of the day; "24:00" is the end of that day.</summary>
+    private static TimeSpan Hour(JsonNode node)
+    {
+        var parts = ((string)node).Split(':');
+        return new TimeSpan(int.Parse(parts[0], CultureInfo.InvariantCulture), int.Parse(parts[1], CultureInfo.InvariantCulture), 0);
+    }
 
     private JsonArray Table(string name) => _data[name].AsArray();
     private IEnumerable<JsonObject> Rows(string name) => Table(name).Select(n => n.AsObject());
@@ -428,7 +434,7 @@ public class Store
             if (string.IsNullOrWhiteSpace((string)talep["aciklama"])) return Fail("Açıklama Boş Geçilemez");
             DateTime start = Date(talep["baslamaTarihi"]), end = Date(talep["bitisTarihi"]);
             if (end < start || end > start.AddDays(1)) return Fail("Hatalı Tarih Seçildi");
-            var hours = (decimal)(end.Add(TimeSpan.Parse((string)talep["bitisSaati"])) - start.Add(TimeSpan.Parse((string)talep["baslamaSaati"]))).TotalHours;
+            var hours = (decimal)(end.Add(Hour(talep["bitisSaati"])) - start.Add(Hour(talep["baslamaSaati"]))).TotalHours;
             if (hours <= 0) return Fail("Hatalı Saat Seçildi");
             var id = NextId("fazlaMesailer");
             Table("fazlaMesailer").Add(new JsonObject

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Xunit;
 
@@ -44,9 +45,12 @@ namespace MobileApp.Tests
         [Fact]
         public void HalfDayAndHourlyRequests()
         {
+            CultureInfo.CurrentCulture = new CultureInfo("tr-TR");
             NewLeave("can", "can123");
             Dates(1, 1);
             Assert.Contains("Gün\n0.5", Do("toggle " + Nth("[switch]", 0)));
+            Assert.Contains("Gün\n1\n", Do("toggle " + Nth("[switch]", 0)));
+            Do("toggle " + Nth("[switch]", 0));
             Tap("TalepBtn.png");
             Do("yes");
             Tap("IzinTipYillik.png");

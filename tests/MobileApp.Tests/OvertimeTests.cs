@@ -32,7 +32,7 @@ namespace MobileApp.Tests
         }
 
         [Fact]
-        public void TheTotalOfASameDayShiftCountsHalfHours()
+        public void ASameDayShiftCountsHalfHoursAndMayEndAt24()
         {
             NewOvertime();
             Pick("Başlama Tarihi", 0, 3);
@@ -40,6 +40,12 @@ namespace MobileApp.Tests
             Pick("Saat", 0, 9);
             Pick("Dk", 0, 1);
             Assert.Contains("Toplam Süre\n7.5", Pick("Saat", 1, 17));
+            Assert.Contains("Toplam Süre\n14.5", Pick("Saat", 1, 24));
+            Type("[editor]", "Sayım");
+            Tap("Talep Gönder");
+            Do("yes");
+            Assert.Contains("Sonuç: Talep Başarıyla Gönderildi", Phone.Alerts);
+            Assert.Contains("24:00 / Toplam Saat:14.5Onayda Bekliyor", Tap("Fazla Mesai Talepleri"));
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -20,6 +21,7 @@ namespace MobileApp.Tests
     public abstract class PhoneTest : IDisposable
     {
         private readonly SynchronizationContext _context = SynchronizationContext.Current;
+        private readonly CultureInfo _culture = CultureInfo.CurrentCulture;
         private readonly WebApplication _server;
         protected readonly string Url;
         protected Phone Phone;
@@ -64,6 +66,7 @@ namespace MobileApp.Tests
         public void Dispose()
         {
             SynchronizationContext.SetSynchronizationContext(_context);
+            CultureInfo.CurrentCulture = _culture;
             _server.StopAsync().Wait();
         }
     }
