@@ -57,9 +57,9 @@ namespace MobileApp
             try
             {
                 // Task.Run moves the login call off the UI synchronization context, so blocking on
-                // Result here does not wait on a continuation that needs the blocked UI thread.
-                // Failures arrive wrapped in an AggregateException.
-                var login = Task.Run(() => manager.LoginAsync(Settings.Username.Trim(), Settings.Password.Trim())).Result;
+                // the result here does not wait on a continuation that needs the blocked UI thread.
+                // GetResult passes a failure on as it was thrown, not wrapped.
+                var login = Task.Run(() => manager.LoginAsync(Settings.Username.Trim(), Settings.Password.Trim())).GetAwaiter().GetResult();
                 // An empty or null token means the credentials were rejected.
                 if (!string.IsNullOrEmpty(login))
                 {
@@ -89,6 +89,10 @@ namespace MobileApp
             catch (Exception ex)
             {
                 UserDialogs.Instance.Alert(ex.Message);
+                if (Device.RuntimePlatform == Device.Android)
+                    MainPage = new LoginPage();
+                else if (Device.RuntimePlatform == Device.iOS)
+                    MainPage = new NavigationPage(new LoginPage());
             }
         }
 

@@ -13,7 +13,7 @@ namespace MobileApp.Models
         [HiddenField]
         public string DisplayTarih { get { return Tarih.ToString("dd.MM.yyyy"); } }
         [HiddenField]
-        public decimal? DisplayNetTutar { get { return NetTutar + Agi; } }
+        public decimal? DisplayNetTutar { get { return NetTutar + (Agi ?? 0); } }
         [HiddenField]
         public int Id { get; set; }
         [HiddenField]

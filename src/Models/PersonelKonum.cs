@@ -1,4 +1,6 @@
 using System;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 
 namespace MobileApp.Models
 {
@@ -19,6 +21,10 @@ namespace MobileApp.Models
         public double Longitude { get; set; }
         public string Adres { get; set; }
         public string Aciklama { get; set; }
+        /// <summary>
+        /// Sent with its time of day, unlike the date-only form the app's other dates take.
+        /// </summary>
+        [JsonConverter(typeof(IsoDateTimeConverter))]
         public DateTime KayitZamani { get; set; }
         /// <summary>
         /// Konum verisinin hangi mekanizma ile tespit edildiğini tutan flag.

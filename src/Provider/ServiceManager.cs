@@ -277,9 +277,9 @@ namespace MobileApp.Provider
         public async Task<Result<IEnumerable<MobileProfile>>> SearchPersonelByName(string searchText)
         {
             var client = GetClient();
-            // searchText is appended to the path unencoded, so spaces, slashes or '?' change the
-            // requested route. An empty string requests the bare SearchPersonelByName/ path.
-            var result = await client.GetStringAsync(_url + "api/apiTest/SearchPersonelByName/" + searchText);
+            // searchText is escaped as one path segment, so slashes or '?' stay part of the
+            // text. An empty string requests the bare SearchPersonelByName/ path.
+            var result = await client.GetStringAsync(_url + "api/apiTest/SearchPersonelByName/" + Uri.EscapeDataString(searchText));
 
             return JsonConvert.DeserializeObject<Result<IEnumerable<MobileProfile>>>(result);
         }

@@ -205,14 +205,11 @@ namespace MobileApp.Views {
                     Content = detailstack;
                 }
             } catch (Exception e) {
-                // The exception is logged to the console before it is passed on.
+                // The exception is logged to the console and goes no further: rethrown from an
+                // async void method, it would crash the app.
                 Console.WriteLine(e);
-                // In an async void method, a rethrown exception goes to the UI synchronization
-                // context, not to the constructor that started the load.
-                throw;
             } finally {
-                // This runs after the alert or the rethrow is set up, on success and failure
-                // alike.
+                // This runs on success and failure alike.
                 IsBusy = false;
             }
         }
@@ -255,6 +252,8 @@ namespace MobileApp.Views {
 
         //Onaylanma Methodu
         private async void OnayButtonOnClicked(object sender, EventArgs eventArgs) {
+            // The details and buttons, shown again when the request fails.
+            var content = Content;
             //Try-catch Methodu hatayı görmek için
             try {
                 // Showing the spinner removes the images, so no second tap can start another
@@ -281,12 +280,12 @@ namespace MobileApp.Views {
                 } else {
                     //Başarısız olduğu zaman hata mesajı gösteriyor
                     await DisplayAlert("Hata", apiResult.Message, "Ok");
+                    Content = content;
                 }
             } catch (Exception e) {
                 //Hatayı görmek için
                 Console.WriteLine(e);
-                //Hatayı görmek için
-                throw;
+                Content = content;
             } finally {
                 //Loading'i kapatıyoruz en son
                 IsBusy = false;
@@ -298,9 +297,10 @@ namespace MobileApp.Views {
         {
             // The approve and reject handlers differ only in the DidApprove string and the success
             // text. Keep the two in step when changing either.
+            var content = Content;
             try {
                 // As in the approve handler, the buttons leave the page here until new content
-                // replaces the spinner.
+                // or, on a failure, the details again replace the spinner.
                 ActivityLoad();
 
                 //Red'e basıldığı durumda MobileApprovalResult'a veri gönderiliyor.
@@ -327,13 +327,13 @@ namespace MobileApp.Views {
                 {
                     //Başarısız olduğu zaman hata mesajı gösteriyor
                     await DisplayAlert("Hata", apiResult.Message, "Ok");
+                    Content = content;
                 }
             }
             catch (Exception e) {
                 //Hatayı görmek için
                 Console.WriteLine(e);
-                //Hatayı görmek için
-                throw;
+                Content = content;
             } finally {
                 //Loading'i kapatıyoruz en son
                 IsBusy = false;

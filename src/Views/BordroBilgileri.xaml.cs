@@ -189,9 +189,12 @@ namespace MobileApp.Views
                 }
 
                 // Row heights start at 120; this row grows to 180 so the date buttons added below
-                // the month button have room. Repeated taps add another row of date buttons each
-                // time and keep the row at 180.
+                // the month button have room. A repeated tap replaces the earlier date buttons
+                // and keeps the row at 180.
                 grid.RowDefinitions[gridRow].Height = 180;
+
+                foreach (var eski in grid.Children.OfType<StackLayout>().Where(x => Grid.GetColumn(x) == gridCol && Grid.GetRow(x) == gridRow).ToList())
+                    grid.Children.Remove(eski);
 
                 grid.Children.Add(stakLayout, gridCol, gridRow);
             }

@@ -47,8 +47,8 @@ namespace MobileApp.Views
                 {
                     // Share of the series total as a percentage, e.g. Y values 30 and 10 give 75.0
                     // and 25.0. The total is summed again on every pass, and a total of zero
-                    // throws a divide-by-zero.
-                    decimal value = (data.Y * 100) / cinisyet.Data.Sum(x => x.Y);
+                    // gives 0.
+                    decimal value = cinisyet.Data.Sum(x => x.Y) == 0 ? 0 : (data.Y * 100) / cinisyet.Data.Sum(x => x.Y);
                     tempCinsiyetEntity.Add(new Microcharts.Entry((float)value)
                     {
                         Color = SkiaSharp.SKColor.Parse(data.Color ?? renkler[item]),
@@ -70,7 +70,7 @@ namespace MobileApp.Views
                 var tempYakaEntity = new List<Microcharts.Entry>();
                 foreach (var data in yaka.Data)
                 {
-                    decimal value = (data.Y * 100) / yaka.Data.Sum(x => x.Y);
+                    decimal value = yaka.Data.Sum(x => x.Y) == 0 ? 0 : (data.Y * 100) / yaka.Data.Sum(x => x.Y);
                     tempYakaEntity.Add(new Microcharts.Entry((float)value)
                     {
                         Color = SkiaSharp.SKColor.Parse(data.Color ?? renkler[item]),
@@ -90,7 +90,7 @@ namespace MobileApp.Views
                 var tempMedeniEntity = new List<Microcharts.Entry>();
                 foreach (var data in medeni.Data)
                 {
-                    decimal value = (data.Y * 100) / medeni.Data.Sum(x => x.Y);
+                    decimal value = medeni.Data.Sum(x => x.Y) == 0 ? 0 : (data.Y * 100) / medeni.Data.Sum(x => x.Y);
                     tempMedeniEntity.Add(new Microcharts.Entry((float)value)
                     {
                         Color = SkiaSharp.SKColor.Parse(data.Color ?? renkler[item]),
@@ -109,7 +109,7 @@ namespace MobileApp.Views
                 var tempaskerlikEntity = new List<Microcharts.Entry>();
                 foreach (var data in askerlik.Data)
                 {
-                    decimal value = (data.Y * 100) / askerlik.Data.Sum(x => x.Y);
+                    decimal value = askerlik.Data.Sum(x => x.Y) == 0 ? 0 : (data.Y * 100) / askerlik.Data.Sum(x => x.Y);
                     tempaskerlikEntity.Add(new Microcharts.Entry((float)value)
                     {
                         Color = SkiaSharp.SKColor.Parse(data.Color ?? renkler[item]),

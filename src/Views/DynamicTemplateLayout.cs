@@ -11,9 +11,11 @@ namespace MobileApp.Views
         protected override void OnBindingContextChanged()
         {
             base.OnBindingContextChanged();
-            // Members are resolved at run time; a null context, or an item lacking any of the
-            // names used below, throws when the row binds rather than at compile time.
+            // Members are resolved at run time; an item lacking any of the names used below
+            // throws when the row binds rather than at compile time. A recycled or removed row
+            // has no item, and nothing to draw.
             dynamic item = this.BindingContext;
+            if (BindingContext == null) return;
             if (item.IzinTip != null)
             {
                 // Four equal star columns each take a quarter of the row width, minus 5 units of

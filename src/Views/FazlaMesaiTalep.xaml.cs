@@ -31,8 +31,7 @@ namespace MobileApp.Views
             // With no photo bytes, the bundled placeholder image is shown.
             if (mobileProfile.ProfilFoto!=null)
             {
-                Stream stream = new MemoryStream(mobileProfile.ProfilFoto);
-                ImgPersonel.Source =ImageSource.FromStream(() => stream);
+                ImgPersonel.Source =ImageSource.FromStream(() => new MemoryStream(mobileProfile.ProfilFoto));
             }
             else
             {
@@ -50,9 +49,9 @@ namespace MobileApp.Views
         {
             var culture = CultureInfo.InvariantCulture;
             var result = await _manager.GetFazlaMesaiInfo();
-            // On failure the date and hour pickers stay empty. The total stays "-", and submitting
-            // stops at the date check.
-            if (result.IsFailure) return;
+            // On failure, or with no selectable dates, the date and hour pickers stay empty. The
+            // total stays "-", and submitting stops at the date check.
+            if (result.IsFailure || !result.Data.selectableDates.Any()) return;
             foreach (var date in result.Data.selectableDates)
             {
                 pckrBaslamaTarihi.Items.Add(date.Key);
@@ -110,10 +109,9 @@ namespace MobileApp.Views
                 var end = DateTime.ParseExact(pckrBitisTarihi.SelectedItem?.ToString(), "dd.MM.yyyy", CultureInfo.InvariantCulture);
                 if (start<end)
                 {
-                    // A later end date adds exactly one day. The end picker only reaches one day
-                    // past the last start date. For example, 22:00 to 06:00 the next day gives -16
-                    // + 24 = 8.
-                    result =result+ 24;
+                    // A later end date adds 24 hours for each day between the dates. For example,
+                    // 22:00 to 06:00 the next day gives -16 + 24 = 8.
+                    result =result+ 24 * (end - start).Days;
                 }
             }
             lblToplamSure.Text =result.ToString(CultureInfo.InvariantCulture);
@@ -160,9 +158,9 @@ namespace MobileApp.Views
                 return;
             }
             // On the same day, the end hour must not be before the start hour. With equal hours,
-            // the end minute must be later. Across days, an earlier end hour is allowed.
+            // the end minute must be later. Across days, an earlier end time is allowed.
             if (startHour == -1 ||startMinute == -1 || endHour == -1 ||endMinute == -1
-                ||(startDay == endDay && startHour > endHour) || startHour == endHour && startMinute >= endMinute)
+                ||(startDay == endDay && (startHour > endHour || startHour == endHour && startMinute >= endMinute)))
             {
                 await DisplayAlert("Hata", "Hatalı Saat Seçildi", "Ok");
                 return;

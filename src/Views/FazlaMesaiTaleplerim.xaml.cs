@@ -54,14 +54,13 @@ namespace MobileApp.Views
                             {
                                 Text = _Tarih,
                                 Detail = item.Aciklama,
-                                OnayAciklama = "Toplam Saat:" + item.ToplamSaat.ToString() + item.OnayAciklama
+                                OnayAciklama = "Toplam Saat:" + item.ToplamSaat.ToString() + " " + item.OnayAciklama
                             };
 
 
-                            // Matching ignores surrounding whitespace. Any other note leaves
-                            // ImagePath null, so the row has no icon. A null note throws here and
-                            // goes to the catch below.
-                            switch (item.OnayAciklama.Trim())
+                            // Matching ignores surrounding whitespace. Any other note, or none,
+                            // leaves ImagePath null, so the row has no icon.
+                            switch (item.OnayAciklama?.Trim())
                             {
                                 case "Onayda Bekliyor":
                                     user.ImagePath = "Wait.png";
@@ -80,10 +79,9 @@ namespace MobileApp.Views
             }
             catch (Exception ex)
             {
-                // The rethrow leaves an async void method, so nothing awaits it and the exception
-                // is raised on the UI synchronization context.
+                // Logged only: nothing awaits an async void method, so a rethrow would crash the
+                // app.
                 Console.WriteLine(ex);
-                throw;
             }
         }
 
@@ -105,6 +103,7 @@ namespace MobileApp.Views
                 // Member access through dynamic is resolved at runtime, so a binding context
                 // without these members throws when the cell binds.
                 dynamic item = BindingContext;
+                if (BindingContext == null) return;
                 // A row with no IzinTip is drawn as a single red entitlement label instead of the
                 // grid.
                 if (item.IzinTip == null)

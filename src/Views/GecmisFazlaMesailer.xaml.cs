@@ -39,8 +39,8 @@ namespace MobileApp.Views
             }
             catch (Exception e)
             {
+                // Logged only: a rethrow from this async void method would crash the app.
                 Console.WriteLine(e);
-                throw;
             }
         }
     }
@@ -59,6 +59,7 @@ namespace MobileApp.Views
             // The row is read through dynamic, so a missing property fails only at run time, when
             // the row is bound.
             dynamic rc = BindingContext;
+            if (BindingContext == null) return;
 
             var grid = new Grid { ColumnSpacing = 5 };
             grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });

@@ -19,8 +19,8 @@ namespace MobileApp.Views
         }
 
         /// <summary>
-        /// async void called from the constructor: the page shows before data arrives, and a
-        /// rethrown exception is not observed by the caller.
+        /// async void called from the constructor: the page shows before data arrives, and an
+        /// exception is only logged, as nothing could observe a rethrow.
         /// </summary>
         private async void LoadData()
         {
@@ -42,8 +42,8 @@ namespace MobileApp.Views
             }
             catch (Exception e)
             {
+                // Logged only: a rethrow from this async void method would crash the app.
                 Console.WriteLine(e);
-                throw;
             }
         }
     }

@@ -593,7 +593,7 @@ namespace MobileApp.Views
 			_mainPage = true;
 			await Task.WhenAll(GrdFazlaMesai.FadeTo(0), GrdMain.FadeTo(1));
 			GrdFazlaMesai.IsVisible = false;
-			await GrdMain.RotateXTo(360);
+			GrdMain.RotationX = 0;
 			GrdMain.IsVisible = true;
 			await GrdMain.RotateXTo(360);
 			Title = "Ana Sayfa";

@@ -35,10 +35,10 @@ namespace MobileApp.Views
         // main grid is already showing; any panel first returns to the main menu.
         if (_mainPage) return false;
             _mainPage = true;
-            // The fades run on a background task and are not awaited, so the visibility changes
+            // The fades are queued on the main thread and not awaited, so the visibility changes
             // below take effect at once and the handler returns true without waiting for the
             // animation.
-            Task.Run(async () =>
+            Device.BeginInvokeOnMainThread(async () =>
             {
                 await GrdOnaylar.FadeTo(0, 200);
                 await GrdIzinler.FadeTo(0, 200);

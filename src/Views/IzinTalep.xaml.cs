@@ -471,11 +471,11 @@ namespace MobileApp.Views
                 
                 #region "Mevcut İznin Ücretli Tip Olarak Ekle"
 
-                // Both dates are moved back by the remaining special entitlement in calendar days,
-                // and the day count becomes that entitlement.
+                // Both dates are moved back, in calendar days, by the days left over for the
+                // second part, and the day count becomes the remaining special entitlement.
                 personelIzin.Gun = kalanOzelHakedis;
-                personelIzin.BitisTarih = Convert.ToDateTime(personelIzin.BitisTarih).AddDays(-(kalanOzelHakedis));
-                personelIzin.IseBaslamaTarih = Convert.ToDateTime(personelIzin.IseBaslamaTarih).AddDays(-(kalanOzelHakedis));
+                personelIzin.BitisTarih = Convert.ToDateTime(personelIzin.BitisTarih).AddDays(-(gun - kalanOzelHakedis));
+                personelIzin.IseBaslamaTarih = Convert.ToDateTime(personelIzin.IseBaslamaTarih).AddDays(-(gun - kalanOzelHakedis));
                 // The first part is filed under the type flagged as special; the second keeps the
                 // type the user chose.
                 var ucretliIzinTip = _mobileIzin.IzinTipList.FirstOrDefault(x => x.OzelIzinMi != null && x.OzelIzinMi == true);

@@ -40,9 +40,11 @@ namespace MobileApp.Views
                     // row reads as type, start, return date and day count.
                     foreach (var item in model.OrderByDescending(x => x.BaslamaTarih))
                     {
+                        // An entitlement row has no leave type and shows as the layout cell below
+                        // draws it.
                         var hareketListesi = new DisplayIzinTalep
                         {
-                            Text = item.IzinTip.Ad + " " + Convert.ToDateTime(item.BaslamaTarih).ToString("dd.MM.yyyy") + " - " + Convert.ToDateTime(item.IseBaslamaTarih).ToString("dd.MM.yyyy") + " " + item.Gun + " Gün",
+                            Text = item.IzinTip == null ? "İzin Hakkı (" + Convert.ToDateTime(item.BaslamaTarih).ToString("dd.MM.yyyy") + ") " + item.HakedisGun + " Gün" : item.IzinTip.Ad + " " + Convert.ToDateTime(item.BaslamaTarih).ToString("dd.MM.yyyy") + " - " + Convert.ToDateTime(item.IseBaslamaTarih).ToString("dd.MM.yyyy") + " " + item.Gun + " Gün",
                             Detail = item.OnaySira
                         };
 
@@ -76,10 +78,9 @@ namespace MobileApp.Views
             }
             catch (Exception e)
             {
+                // Logged only: nothing awaits this async void method, so a rethrow would crash
+                // the app.
                 Console.WriteLine(e);
-                // The exception is rethrown after logging, so a conversion or binding error is not
-                // swallowed here.
-                throw;
             }
         }
 
@@ -118,9 +119,10 @@ namespace MobileApp.Views
 
                 // Members are resolved at run time, so the bound item must expose IzinTip,
                 // BaslamaTarih, IseBaslamaTarih, Gun and OnaySira. A missing member throws a
-                // RuntimeBinderException when the cell binds.
+                // RuntimeBinderException when the cell binds; a recycled cell has no item.
                 dynamic item = BindingContext;
-                Text = item.IzinTip.Ad + " " + Convert.ToDateTime(item.BaslamaTarih).ToString("dd.MM.yyyy") + " - " + Convert.ToDateTime(item.IseBaslamaTarih).ToString("dd.MM.yyyy") + " " + item.Gun + " Gün";
+                if (BindingContext == null) return;
+                Text = item.IzinTip == null ? "İzin Hakkı (" + Convert.ToDateTime(item.BaslamaTarih).ToString("dd.MM.yyyy") + ") " + item.HakedisGun + " Gün" : item.IzinTip.Ad + " " + Convert.ToDateTime(item.BaslamaTarih).ToString("dd.MM.yyyy") + " - " + Convert.ToDateTime(item.IseBaslamaTarih).ToString("dd.MM.yyyy") + " " + item.Gun + " Gün";
                 Detail = item.OnaySira;
 
                 // This cell always shows the approved icon, whatever the item's OnayStatus.
@@ -134,6 +136,7 @@ namespace MobileApp.Views
                 base.OnBindingContextChanged();
 
                 dynamic item = BindingContext;
+                if (BindingContext == null) return;
 
                 // An item with no IzinTip is drawn as an entitlement row, a single red label,
                 // instead of a four-column leave row.
@@ -169,7 +172,7 @@ namespace MobileApp.Views
                     var label = new Label()
                     {
                         BackgroundColor = Color.GhostWhite, TextColor = Color.Red, Text = "İzin Hakkı (" + Convert.ToDateTime(item.BaslamaTarih).ToString("dd.MM.yyyy") + ") " +
-                                                                                    item.Gun + " Gün", VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand
+                                                                                    item.HakedisGun + " Gün", VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand
                     };
 
                     View = label;

@@ -28,8 +28,7 @@ namespace MobileApp.Views
 
             if (mobileProfile.ProfilFoto != null)
             {
-                var imageSource = new System.IO.MemoryStream(mobileProfile.ProfilFoto);
-                ImgPersonel.Source = ImageSource.FromStream(() => imageSource);
+                ImgPersonel.Source = ImageSource.FromStream(() => new System.IO.MemoryStream(mobileProfile.ProfilFoto));
             }
             else
             {

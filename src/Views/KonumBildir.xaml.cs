@@ -43,13 +43,15 @@ namespace MobileApp.Views
                 var locator = CrossGeolocator.Current;
                 // Desired accuracy is given in meters.
                 locator.DesiredAccuracy = 100;
-                // Waits at most 20 seconds, and the final true asks for heading as well.
-                _position = await locator.GetPositionAsync(TimeSpan.FromSeconds(20), null, true);
-
                 if (!locator.IsGeolocationAvailable || !locator.IsGeolocationEnabled)
                 {
+                    IsBusy = false;
                     await DisplayAlert("Hata", "Konum Erişimi Kullanılabilir Değil", "Tamam");
+                    return;
                 }
+
+                // Waits at most 20 seconds, and the final true asks for heading as well.
+                _position = await locator.GetPositionAsync(TimeSpan.FromSeconds(20), null, true);
 
                 if (!(_position is null))
                 {
@@ -86,14 +88,14 @@ namespace MobileApp.Views
         private async void KonumKaydet(byte tip)
         {
             IsBusy = true;
-            // KayitZamani keeps only the local date, so the time of day is dropped.
+            // KayitZamani keeps the local date and time of the report.
             PersonelKonum model = new PersonelKonum()
             {
                 Latitude = _position.Latitude,
                 Longitude = _position.Longitude,
                 Adres = LblAdress.Text,
                 Aciklama = EdtNot.Text,
-                KayitZamani = DateTime.Now.Date,
+                KayitZamani = DateTime.Now,
                 KonumTip = tip
             };
             var resultService= await _manager.KonumKaydet(model);

@@ -23,8 +23,7 @@ namespace MobileApp.Views
 
             if (mobileProfile.ProfilFoto != null)
             {
-                var stream = new MemoryStream(mobileProfile.ProfilFoto);
-                ImgPersonel.Source = ImageSource.FromStream(()=>stream);
+                ImgPersonel.Source = ImageSource.FromStream(()=>new MemoryStream(mobileProfile.ProfilFoto));
             }
             else
             {

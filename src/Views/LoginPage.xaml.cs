@@ -94,7 +94,6 @@ namespace MobileApp.Views
                 catch (Exception ex)
                 {
                     UserDialogs.Instance.Alert(ex.Message);
-                    throw;
                 }
                 finally
                 {

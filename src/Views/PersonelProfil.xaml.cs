@@ -31,10 +31,9 @@ namespace MobileApp.Views
             LblUnvan.Text = mobileProfile.UnvanAd;
             if (mobileProfile.ProfilFoto != null)
             {
-                // The stream is created once and returned by the factory on every call, so a
-                // second read would start at the stream's current position.
-                var resim = new MemoryStream(mobileProfile.ProfilFoto);
-                ImgPersonel.Source = ImageSource.FromStream(() => resim);
+                // The factory makes a new stream on every call, so a second load reads the photo
+                // from its start.
+                ImgPersonel.Source = ImageSource.FromStream(() => new MemoryStream(mobileProfile.ProfilFoto));
             }
             else
                 ImgPersonel.Source = "person.png";

@@ -164,9 +164,9 @@ namespace MobileApp.Views
         {
             // Profiles without photo bytes fall back to a bundled placeholder image.
             if (pProfilFoto == null) return "person.png";
-            var stream = new System.IO.MemoryStream(pProfilFoto);
-            // The image is decoded from the photo bytes held in memory.
-            ImageSource imgSource = ImageSource.FromStream(() => stream);
+            // The image is decoded from the photo bytes held in memory, from a new stream at
+            // each load.
+            ImageSource imgSource = ImageSource.FromStream(() => new System.IO.MemoryStream(pProfilFoto));
             return imgSource;
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Text.Json.Nodes;
 using Xunit;
 
 namespace MobileApp.Tests
@@ -40,6 +41,13 @@ namespace MobileApp.Tests
             Assert.Contains("Sonuç: Talep Başarıyla Gönderildi", Phone.Alerts);
             Do("back");
             Assert.Contains($"[Wait.png] Yıllık İzin {Monday:dd.MM.yyyy} - {Monday.AddDays(3):dd.MM.yyyy} 3 Gün / 1. Onay: Mehmet Demir", Tap("İzin Talepleri"));
+            Do("back");
+            Data["izinler"].AsArray().Add(new JsonObject { ["id"] = 99, ["personelId"] = 4, ["baslamaTarih"] = "2026-10-01", ["hakedisGun"] = 14, ["onayStatus"] = 0 });
+            Assert.Contains("[Wait.png] İzin Hakkı (01.10.2026) 14 Gün", Tap("İzin Talepleri"));
+            Do("back");
+            ServerDown();
+            Assert.DoesNotContain("İzin Hakkı", Tap("İzin Talepleri"));
+            Assert.Empty(Phone.Crashes);
         }
 
         [Fact]
@@ -77,8 +85,8 @@ namespace MobileApp.Tests
             Assert.Contains("2 ayrı talep", Phone.Alerts.Last());
             Do("yes");
             var parts = Data["izinler"].AsArray().Where(l => (int)l["personelId"] == 3).TakeLast(2)
-                .Select(l => ((int)l["tipId"], (double)l["gun"], (string)l["baslamaTarih"])).ToList();
-            Assert.Equal(new[] { (2, 2.0, Day(0)), (1, 1.0, Day(1)) }, parts);
+                .Select(l => ((int)l["tipId"], (double)l["gun"], (string)l["baslamaTarih"], (string)l["bitisTarih"])).ToList();
+            Assert.Equal(new[] { (2, 2.0, Day(0), Day(1)), (1, 1.0, Day(2), Day(2)) }, parts);
         }
 
         [Fact]
@@ -113,6 +121,10 @@ namespace MobileApp.Tests
             Tap("AnaSayfaIzin.png");
             var list = Tap("Geçmiş İzinler");
             Assert.Matches("(?s)Ücretsiz İzin \\| 05.10.2026 \\| 07.10.2026 \\| 2 Gün.*İzin Hakkı \\(15.07.2026\\) 14 Gün.*Yıllık İzin \\| 02.03.2026 \\| 09.03.2026 \\| 5 Gün", list);
+            Do("back");
+            ServerDown();
+            Tap("Geçmiş İzinler");
+            Assert.Empty(Phone.Crashes);
         }
     }
 }

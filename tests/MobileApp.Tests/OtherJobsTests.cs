@@ -54,6 +54,7 @@ namespace MobileApp.Tests
             Assert.Equal("Başarılı: Konum Kaydedildi", Phone.Alerts.Single());
             var konum = Data["konumlar"][0];
             Assert.Equal((3, 41.043, "Ofise geldim", 0), ((int)konum["personelId"], (double)konum["latitude"], (string)konum["aciklama"], (int)konum["konumTip"]));
+            Assert.InRange(DateTime.Now - DateTime.Parse((string)konum["kayitZamani"]), TimeSpan.Zero, TimeSpan.FromMinutes(1));
         }
 
         [Fact]

@@ -28,7 +28,11 @@ namespace MobileApp.Tests
             Assert.Contains("Sonuç: Talep Başarıyla Gönderildi", Phone.Alerts);
             var list = Tap("Fazla Mesai Talepleri");
             Assert.Contains("22:00 - ", list);
-            Assert.Contains("02:00 / Toplam Saat:4Onayda Bekliyor", list);
+            Assert.Contains("02:00 / Toplam Saat:4 Onayda Bekliyor", list);
+            Do("back");
+            ServerDown();
+            Assert.DoesNotContain("Sayım", Tap("Fazla Mesai Talepleri"));
+            Assert.Empty(Phone.Crashes);
         }
 
         [Fact]
@@ -45,7 +49,7 @@ namespace MobileApp.Tests
             Tap("Talep Gönder");
             Do("yes");
             Assert.Contains("Sonuç: Talep Başarıyla Gönderildi", Phone.Alerts);
-            Assert.Contains("24:00 / Toplam Saat:14.5Onayda Bekliyor", Tap("Fazla Mesai Talepleri"));
+            Assert.Contains("24:00 / Toplam Saat:14.5 Onayda Bekliyor", Tap("Fazla Mesai Talepleri"));
         }
 
         [Fact]
@@ -69,6 +73,10 @@ namespace MobileApp.Tests
             SignIn("zeynep", "zeynep123");
             Tap("AnaSayfaFazlaMesai.png");
             Assert.Contains("Fazla Mesai | 20.11.2026 | 20.11.2026 | 18:00 | 21:00", Tap("IzinGecmis.png"));
+            Do("back");
+            ServerDown();
+            Tap("IzinGecmis.png");
+            Assert.Empty(Phone.Crashes);
         }
     }
 }

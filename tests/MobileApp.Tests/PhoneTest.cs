@@ -6,6 +6,7 @@ using System.Threading;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
+using MobileApp.Helpers;
 using MobileApp.Host;
 using Xunit;
 
@@ -41,6 +42,9 @@ namespace MobileApp.Tests
             Environment.SetEnvironmentVariable("MOBILEAPP_SETTINGS", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
 
         protected JsonObject Data => _server.Services.GetRequiredService<HrServer.Store>().Data;
+
+        /// <summary>Pages opened from now on find no server at their address.</summary>
+        protected static void ServerDown() => Settings.ConnectionUrl = "http://127.0.0.1:1/";
 
         protected string Start() => (Phone = Phone.Start(Url)).Screen();
 

@@ -62,6 +62,16 @@ namespace MobileApp.Tests
         }
 
         [Fact]
+        public void AnUnreachableServerAtStartLeavesTheLoginPageWithTheError()
+        {
+            SignIn("zeynep", "zeynep123");
+            ServerDown();
+            Assert.Contains("== LoginPage", (Phone = MobileApp.Host.Phone.Start()).Screen());
+            Assert.StartsWith(": Connection refused", Phone.Alerts[0]);
+            Assert.Empty(Phone.Crashes);
+        }
+
+        [Fact]
         public void PushIdsReachTheServerAfterSignIn()
         {
             SignIn("zeynep", "zeynep123");

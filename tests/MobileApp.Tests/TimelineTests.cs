@@ -45,6 +45,12 @@ namespace MobileApp.Tests
             var details = Do("yes");
             Assert.Contains("İzin Tipi\nYıllık İzin", details);
             Assert.Contains("Açıklama\nMemleket", details);
+            // Decided elsewhere meanwhile: each refusal shows its error and the details again.
+            Data["onaylar"][0]["status"] = 2;
+            Tap("ApprovalOnay.png");
+            Assert.Equal(details, Tap("ApprovalRed.png"));
+            Assert.Equal(new[] { "Hata: Onaylanmış ya da Reddedilmiş Talep", "Hata: Onaylanmış ya da Reddedilmiş Talep" }, Phone.Alerts.TakeLast(2));
+            Data["onaylar"][0]["status"] = 0;
             Assert.Contains("== ListPage", Tap("ApprovalOnay.png"));
             Assert.Contains("Sonuç: Talep Başarıyla Onaylandı", Phone.Alerts);
             Tap("3 gün Yıllık İzin");
