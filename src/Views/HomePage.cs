@@ -644,7 +644,7 @@ namespace MobileApp.Views
 				ShowBadge(FrmBelge, LblBelge, okunmamis.Count(x => x.MessageType == MessageType.Belge));
 				ShowBadge(FrmDurumDegisikligi, LblDurumDegisikligi, okunmamis.Count(x => x.MessageType == MessageType.DurumDegisikligi));
 			}
-			catch (Exception ex)
+			catch (Exception)
 			{
 				await DisplayAlert("Hata", "Bir hata oluştu, daha sonra tekrar deneyin", "Tamam");
 			}

@@ -18,8 +18,6 @@ namespace MobileApp.Views
     {
         private void SelfServis_OnTapped(object sender, EventArgs e)
         {
-           var menu= _mobileProfile.MenuPermissions.Where(p => p.Name.StartsWith("PersonelProfil/Index#")).ToList();
-            
             Navigation.PushAsync(new SelfService());
             
         }
