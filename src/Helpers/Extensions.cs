@@ -22,8 +22,6 @@ namespace MobileApp.Helpers
 
         public static decimal AsDecimal(this decimal? value) => value ?? 0;
 
-        public static decimal AsDecimal(this decimal value) => value;
-
         public static decimal AsDecimal(this byte value) => value;
     }
 }

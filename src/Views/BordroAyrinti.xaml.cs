@@ -36,7 +36,7 @@ namespace MobileApp.Views {
             if (!result.IsSuccess)
                 return;
 
-            var bordroDetay = (BordroBasimDto) result.Data;
+            var bordroDetay = result.Data;
 
             var bordro = bordroDetay.Bordro;
 
@@ -55,7 +55,7 @@ namespace MobileApp.Views {
             // each sub-type shows at most once; only the first Puantaj detail per sub-type is
             // used, and missing ones add no row.
             for (var i = 0; i < 9; i++) {
-                var altTip = (BordroDetayAltTip) (byte) i;
+                var altTip = (BordroDetayAltTip) i;
 
                 var p = bordro.Details.FirstOrDefault(
                     x => x.Tip == BordroDetayTip.Puantaj && x.AltTip == altTip);
@@ -69,7 +69,7 @@ namespace MobileApp.Views {
                     Column1 = altTip.GetDisplayName(),
                     Column2 = p.Gun > 0 ? p.Gun.ToCurrencyString() : "",
                     Column3 = p.Saat > 0 ? p.Saat.ToString() : "",
-                    Column4 = (byte)bordro.PersonelTip == 0 ? (bordro.Ucret.AsDecimal() * p.Saat.AsDecimal()).ToCurrencyString() :
+                    Column4 = bordro.PersonelTip == IsciMemur.Isci ? (bordro.Ucret.AsDecimal() * p.Saat.AsDecimal()).ToCurrencyString() :
                         (p.Gun.AsDecimal() / 30 * bordro.Ucret.AsDecimal()).ToCurrencyString()
                 });
             }
@@ -93,10 +93,10 @@ namespace MobileApp.Views {
             // Toplam Gün
             LblGunToplam.Text = bordro.Gun.ToString();
             LblSaatToplam.Text = bordroDetay.CalismaSaati.ToCurrencyString();
-            // Same rule as the per-row amounts, but over the totals: CalismaSaati for PersonelTip
-            // 0, bordro.Gun for the rest.
-            LblTutarToplam.Text = (byte)bordro.PersonelTip == 0 ? 
-                (bordro.Ucret.AsDecimal() * bordroDetay.CalismaSaati.AsDecimal()).ToCurrencyString() :
+            // Same rule as the per-row amounts, but over the totals: CalismaSaati for Isci,
+            // bordro.Gun for the rest.
+            LblTutarToplam.Text = bordro.PersonelTip == IsciMemur.Isci ? 
+                (bordro.Ucret.AsDecimal() * bordroDetay.CalismaSaati).ToCurrencyString() :
                 (bordro.Gun.AsDecimal() / 30 * bordro.Ucret.AsDecimal()).ToCurrencyString();
 
             // Kazança Esas Parametreler
@@ -143,7 +143,7 @@ namespace MobileApp.Views {
                 },
                 new BordroGosterim {
                     Column1 = "Kullanılan SGK Devir Matrahı",
-                    Column2 = (bordro.KullanilanSgkDevirOncekiAy.AsDecimal() + bordro.KullanilanSgkDevirGecenAy.AsDecimal()).AsDecimal().ToCurrencyString()
+                    Column2 = (bordro.KullanilanSgkDevirOncekiAy.AsDecimal() + bordro.KullanilanSgkDevirGecenAy.AsDecimal()).ToCurrencyString()
                 },
                 new BordroGosterim {
                     Column1 = "Devreden SGK Matrahı",

@@ -20,7 +20,7 @@ namespace MobileApp.Views {
 			// InitializeComponent must run first: it assigns ScrView from the XAML, which is null
 			// before then.
 			this.InitializeComponent();
-			ScrView.Content = (View)MobileApp.Helpers.BasicDisplayEditor.BasicStackLayoutForm(personelAcilUlasim);
+			ScrView.Content = MobileApp.Helpers.BasicDisplayEditor.BasicStackLayoutForm(personelAcilUlasim);
 		}
 	}
 }
