@@ -131,7 +131,7 @@ namespace MobileApp.Views {
                         labelstack.Children.Add(label);
 
                         //Sağ tarafta yeni değeri gösteren label oluşturduk
-                        var requestByLabel = new Label {
+                        var newValueLabel = new Label {
                             Text = item.NewValue,
                             VerticalOptions = LayoutOptions.CenterAndExpand,
                             HorizontalOptions = LayoutOptions.EndAndExpand,
@@ -139,7 +139,7 @@ namespace MobileApp.Views {
                         };
 
                         //Labelstack'e Yan Yana iki elemanı ekledik.
-                        labelstack.Children.Add(requestByLabel);
+                        labelstack.Children.Add(newValueLabel);
 
                         //Detailstack'e labelstack'i ekledik.
                         detailstack.Children.Add(labelstack);

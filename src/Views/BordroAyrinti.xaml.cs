@@ -49,7 +49,7 @@ namespace MobileApp.Views {
             LblIsyeriVergi.Text = bordroDetay.Isyeri.VergiNo + "/" + bordroDetay.Isyeri.VergiDairesi;
 
             // Günler
-            var g = new System.Collections.Generic.List<BordroGosterim>();
+            var gunler = new System.Collections.Generic.List<BordroGosterim>();
             var gunlerSayi = 0;
             // Tries sub-type values 0 through 8 in this order, so rows appear in enum order and
             // each sub-type shows at most once; only the first Puantaj detail per sub-type is
@@ -65,7 +65,7 @@ namespace MobileApp.Views {
 
                 gunlerSayi++;
 
-                g.Add(new BordroGosterim {
+                gunler.Add(new BordroGosterim {
                     Column1 = altTip.GetDisplayName(),
                     Column2 = p.Gun > 0 ? p.Gun.ToCurrencyString() : "",
                     Column3 = p.Saat > 0 ? p.Saat.ToString() : "",
@@ -76,7 +76,7 @@ namespace MobileApp.Views {
 
             foreach (var displayBordroDetay in bordroDetay.FazlaMesaiList) {
                 gunlerSayi++;
-                g.Add(new BordroGosterim {
+                gunler.Add(new BordroGosterim {
                     Column1 = displayBordroDetay.Ad,
                     Column2 = "",
                     Column3 = displayBordroDetay.Saat.ToCurrencyString(),
@@ -88,7 +88,7 @@ namespace MobileApp.Views {
             // 0), so each list is sized here at 25 units per row; one row per puantaj entry found
             // plus one per overtime entry, e.g. 3 + 2 rows give 125.
             LstGunler.HeightRequest = gunlerSayi * 25;
-            LstGunler.BindingContext = g;
+            LstGunler.BindingContext = gunler;
 
             // Toplam Gün
             LblGunToplam.Text = bordro.Gun.ToString();
@@ -100,7 +100,7 @@ namespace MobileApp.Views {
                 (bordro.Gun.AsDecimal() / 30 * bordro.Ucret.AsDecimal()).ToCurrencyString();
 
             // Kazança Esas Parametreler
-            var g2 = new System.Collections.Generic.List<BordroGosterim> {
+            var kazancaEsas = new System.Collections.Generic.List<BordroGosterim> {
                 new BordroGosterim {
                     Column1 = "Gelir Vergisi İndirimi",
                     Column2 = bordro.GelirVergisiIndirim.ToCurrencyString(),
@@ -154,23 +154,23 @@ namespace MobileApp.Views {
             // Fixed height because this list always has the same 12 rows; adding or removing a row
             // here needs this value changed too.
             LstKazancaEsas.HeightRequest = 280;
-            LstKazancaEsas.BindingContext = g2;
+            LstKazancaEsas.BindingContext = kazancaEsas;
 
             // Gelir Kazanç
-            var g3 = new System.Collections.Generic.List<BordroGosterim>();
-            var say = bordroDetay.OdenekList.Count;
+            var gelirKazanc = new System.Collections.Generic.List<BordroGosterim>();
+            var odenekSayi = bordroDetay.OdenekList.Count;
             foreach (var displayBordroDetay in bordroDetay.OdenekList) {
-                g3.Add(new BordroGosterim {
+                gelirKazanc.Add(new BordroGosterim {
                     Column1 = displayBordroDetay.Ad,
                     Column2 = displayBordroDetay.Tutar.ToCurrencyString()
                 });
             }
 
-            LstGelirKazanc.HeightRequest = say * 25;
-            LstGelirKazanc.BindingContext = g3;
+            LstGelirKazanc.HeightRequest = odenekSayi * 25;
+            LstGelirKazanc.BindingContext = gelirKazanc;
 
             // Resmi Kesintiler
-            var g4 = new System.Collections.Generic.List<BordroGosterim> {
+            var resmiKesintiler = new System.Collections.Generic.List<BordroGosterim> {
                 new BordroGosterim {
                     Column1 = "SGK",
                     Column2 = bordro.SgkKesintisi.ToCurrencyString(),
@@ -199,7 +199,7 @@ namespace MobileApp.Views {
 
             // Fixed height for the four statutory deduction rows below.
             LstResmiKesinti.HeightRequest = 100;
-            LstResmiKesinti.BindingContext = g4;
+            LstResmiKesinti.BindingContext = resmiKesintiler;
 
             // Employee total sums all four statutory rows; the employer total only has SGK and
             // unemployment because the tax rows show "-" for the employer.
@@ -212,17 +212,17 @@ namespace MobileApp.Views {
             LblMatrahToplam.Text = "";
 
             // Özel Kesinti
-            var g5 = new System.Collections.Generic.List<BordroGosterim>();
-            var say2 = bordroDetay.KesintiList.Count;
+            var ozelKesintiler = new System.Collections.Generic.List<BordroGosterim>();
+            var kesintiSayi = bordroDetay.KesintiList.Count;
             foreach (var displayBordroDetay in bordroDetay.KesintiList) {
-                g5.Add(new BordroGosterim {
+                ozelKesintiler.Add(new BordroGosterim {
                     Column1 = displayBordroDetay.Ad,
                     Column2 = displayBordroDetay.Tutar.ToCurrencyString()
                 });
             }
 
-            LstOzelKesinti.HeightRequest = say2 * 25;
-            LstOzelKesinti.BindingContext = g5;
+            LstOzelKesinti.HeightRequest = kesintiSayi * 25;
+            LstOzelKesinti.BindingContext = ozelKesintiler;
 
             // On an empty KesintiList the sum is 0.
             LblOzelKesintiToplam.Text = bordroDetay.KesintiList.Sum(x => x.Tutar).ToCurrencyString();

@@ -158,7 +158,7 @@ namespace MobileApp.Views
                 // The month button was added straight to the grid, so its parent is that grid.
                 var grid = (Grid)button.Parent;
 
-                var stakLayout = new StackLayout
+                var stackLayout = new StackLayout
                 {
                     Orientation = StackOrientation.Horizontal,
                     VerticalOptions = LayoutOptions.End,
@@ -185,7 +185,7 @@ namespace MobileApp.Views
 
                     btn.Clicked += BtnAltOnClicked;
 
-                    stakLayout.Children.Add(btn);
+                    stackLayout.Children.Add(btn);
                 }
 
                 // Row heights start at 120; this row grows to 180 so the date buttons added below
@@ -196,7 +196,7 @@ namespace MobileApp.Views
                 foreach (var eski in grid.Children.OfType<StackLayout>().Where(x => Grid.GetColumn(x) == gridCol && Grid.GetRow(x) == gridRow).ToList())
                     grid.Children.Remove(eski);
 
-                grid.Children.Add(stakLayout, gridCol, gridRow);
+                grid.Children.Add(stackLayout, gridCol, gridRow);
             }
         }
 

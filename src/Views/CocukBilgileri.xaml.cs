@@ -40,8 +40,8 @@ namespace MobileApp.Views
 
 			}
 
-			var status = (PersonelCocuk)e.SelectedItem;
-			await Navigation.PushAsync(new CocukAyrinti(status));
+			var cocuk = (PersonelCocuk)e.SelectedItem;
+			await Navigation.PushAsync(new CocukAyrinti(cocuk));
 			// Clearing the selection re-raises ItemSelected with a null item, which the null check
 			// above ignores; without it, tapping the same child again would not fire the event.
 			Lst.SelectedItem = null;

@@ -40,15 +40,15 @@ namespace MobileApp.Views
                 var item = 0;
                 // The order of Series is fixed as gender, collar, marital status, military
                 // service, matching the four charts. Fewer than four series throws here.
-                var (cinisyet,yaka ,medeni,askerlik)= (res.Data.Series[0] , res.Data.Series[1],res.Data.Series[2],res.Data.Series[3]);
+                var (cinsiyet,yaka ,medeni,askerlik)= (res.Data.Series[0] , res.Data.Series[1],res.Data.Series[2],res.Data.Series[3]);
 
                 var tempCinsiyetEntity = new List<Microcharts.Entry>();
-                foreach (var data in cinisyet.Data)
+                foreach (var data in cinsiyet.Data)
                 {
                     // Share of the series total as a percentage, e.g. Y values 30 and 10 give 75.0
                     // and 25.0. The total is summed again on every pass, and a total of zero
                     // gives 0.
-                    decimal value = cinisyet.Data.Sum(x => x.Y) == 0 ? 0 : (data.Y * 100) / cinisyet.Data.Sum(x => x.Y);
+                    decimal value = cinsiyet.Data.Sum(x => x.Y) == 0 ? 0 : (data.Y * 100) / cinsiyet.Data.Sum(x => x.Y);
                     tempCinsiyetEntity.Add(new Microcharts.Entry((float)value)
                     {
                         Color = SkiaSharp.SKColor.Parse(data.Color ?? renkler[item]),

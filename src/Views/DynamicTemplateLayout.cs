@@ -26,7 +26,7 @@ namespace MobileApp.Views
                 grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
                 grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
 
-                 var Tip = new Label
+                 var izinLabel = new Label
                 {  
                     Text = item.IzinTip.Ad,
                     VerticalOptions = LayoutOptions.CenterAndExpand,
@@ -34,30 +34,30 @@ namespace MobileApp.Views
                 };
 
                 // Dates are printed day first, so 2024-03-07 shows as 07.03.2024.
-                var BasTar = new Label
+                var ilkLabel = new Label
                 {  
                     Text = Convert.ToDateTime(item.BaslamaTarih).ToString("dd.MM.yyyy"),
                     VerticalOptions = LayoutOptions.CenterAndExpand,
                     HorizontalOptions = LayoutOptions.CenterAndExpand
                 };
-                var BitTar = new Label
+                var iseBaslamaLabel = new Label
                 {  
                     Text = Convert.ToDateTime(item.IseBaslamaTarih).ToString("dd.MM.yyyy"),
                     VerticalOptions = LayoutOptions.CenterAndExpand,
                     HorizontalOptions = LayoutOptions.CenterAndExpand
                 };
 
-                var Gun = new Label
+                var gunLabel = new Label
                 {  
                     Text = item.Gun.ToString() + " Gün",
                     VerticalOptions = LayoutOptions.CenterAndExpand,
                     HorizontalOptions = LayoutOptions.CenterAndExpand
                 };
 
-                grid.Children.Add(Tip,0, 0);
-                grid.Children.Add(BasTar,1, 0);
-                grid.Children.Add(BitTar,2, 0);
-                grid.Children.Add(Gun,3, 0);
+                grid.Children.Add(izinLabel,0, 0);
+                grid.Children.Add(ilkLabel,1, 0);
+                grid.Children.Add(iseBaslamaLabel,2, 0);
+                grid.Children.Add(gunLabel,3, 0);
                 View = grid;
             }
             else

@@ -24,40 +24,40 @@ namespace MobileApp.Views
         private async void Load() {
             #region Mobil Etkinlik
 
-            var mobilrespons = await _manager.GetEtkinlikList();
-            if (mobilrespons.IsFailure)
+            var response = await _manager.GetEtkinlikList();
+            if (response.IsFailure)
             {
                 return;
             }
             // Ordering by year, then month, then day ignores the time of day, so events on the
             // same date keep the service's order.
-            var myList = mobilrespons.Data.ToList().OrderBy(x => x.Tarih.Year).ThenBy(x => x.Tarih.Month).ThenBy(x => x.Tarih.Day).ToList();
+            var etkinlikler = response.Data.ToList().OrderBy(x => x.Tarih.Year).ThenBy(x => x.Tarih.Month).ThenBy(x => x.Tarih.Day).ToList();
 
-            if (myList.Any())
+            if (etkinlikler.Any())
             {
-                StackLayout yataySl = new StackLayout()
+                StackLayout listeSl = new StackLayout()
                 {
                     HorizontalOptions = LayoutOptions.FillAndExpand,
                     VerticalOptions = LayoutOptions.FillAndExpand,
                     Orientation = StackOrientation.Vertical
                 };
-                foreach (var item in myList)
+                foreach (var item in etkinlikler)
                 {
-                    StackLayout ds = new StackLayout()
+                    StackLayout satirSl = new StackLayout()
                     {
                         HorizontalOptions = LayoutOptions.FillAndExpand,
                         Orientation = StackOrientation.Horizontal
                     };
                     // The description travels as CommandParameter so the shared tap handler can
                     // read it back without a closure per row.
-                    TapGestureRecognizer label_tapGesture = new TapGestureRecognizer
+                    TapGestureRecognizer tapGesture = new TapGestureRecognizer
                     {
                         CommandParameter = item.Aciklama
                     };
 
-                    label_tapGesture.Tapped += MesajSec;
+                    tapGesture.Tapped += MesajSec;
 
-                    ds.GestureRecognizers.Add(label_tapGesture);
+                    satirSl.GestureRecognizers.Add(tapGesture);
                     Image img = new Image()
                     {
                         Source = item.ImagePath,
@@ -85,13 +85,13 @@ namespace MobileApp.Views
                     };
                     sl.Children.Add(lbl_baslik);
                     sl.Children.Add(lbl_aciklama);
-                    ds.Children.Add(img);
-                    ds.Children.Add(sl);
-                    yataySl.Children.Add(ds);
+                    satirSl.Children.Add(img);
+                    satirSl.Children.Add(sl);
+                    listeSl.Children.Add(satirSl);
                 }
                 // All rows are built first and set as the content in one assignment, replacing
                 // whatever the ScrollView held.
-                ScrView.Content = yataySl;
+                ScrView.Content = listeSl;
 
             }
             else {
@@ -114,8 +114,8 @@ namespace MobileApp.Views
             // The sender is the row StackLayout the recognizer was attached to, and its first
             // recognizer is the one holding this row's description; adding another recognizer to
             // the row ahead of it would change what is shown.
-            TapGestureRecognizer otherLabelTapGestureRecognizer = (TapGestureRecognizer)sl.GestureRecognizers[0];
-            string mesaj = otherLabelTapGestureRecognizer.CommandParameter.ToString();
+            TapGestureRecognizer tapGesture = (TapGestureRecognizer)sl.GestureRecognizers[0];
+            string mesaj = tapGesture.CommandParameter.ToString();
             DisplayAlert("", mesaj, "Tamam");
         }
     }

@@ -35,46 +35,43 @@ namespace MobileApp.Views
                 // An empty result also leaves ItemsSource unchanged.
                 if (dataSource.Any())
                 {
-                    if (dataSource.Any())
+                    var list = new System.Collections.Generic.List<DisplayFazlaMesaiTaleplerim>();
+
+                    // Rows are ordered by start date, newest first. Times do not take part in
+                    // the order.
+                    foreach (var item in from x in dataSource
+                                         orderby x.BaslamaTarihi descending
+                                         select x)
                     {
-                        var list = new System.Collections.Generic.List<DisplayFazlaMesaiTaleplerim>();
+                        // Both dates are formatted as dd.MM.yyyy, and the start and end times
+                        // are appended as stored, giving "<start date> <start time> - <end
+                        // date> <end time>".
+                        string tarih = Convert.ToDateTime(item.BaslamaTarihi).ToString("dd.MM.yyyy") + ' ' + item.BaslamaSaati + ' ' + '-' + ' ' + Convert.ToDateTime(item.BitisTarihi).ToString("dd.MM.yyyy") + ' ' + item.BitisSaati;
 
-                        // Rows are ordered by start date, newest first. Times do not take part in
-                        // the order.
-                        foreach (var item in from x in dataSource
-                                             orderby x.BaslamaTarihi descending
-                                             select x)
+                        var talep = new DisplayFazlaMesaiTaleplerim
                         {
-                            // Both dates are formatted as dd.MM.yyyy, and the start and end times
-                            // are appended as stored, giving "<start date> <start time> - <end
-                            // date> <end time>".
-                            string _Tarih = Convert.ToDateTime(item.BaslamaTarihi).ToString("dd.MM.yyyy") + ' ' + item.BaslamaSaati + ' ' + '-' + ' ' + Convert.ToDateTime(item.BitisTarihi).ToString("dd.MM.yyyy") + ' ' + item.BitisSaati;
-
-                            var user = new DisplayFazlaMesaiTaleplerim
-                            {
-                                Text = _Tarih,
-                                Detail = item.Aciklama,
-                                OnayAciklama = "Toplam Saat:" + item.ToplamSaat.ToString() + " " + item.OnayAciklama
-                            };
+                            Text = tarih,
+                            Detail = item.Aciklama,
+                            OnayAciklama = "Toplam Saat:" + item.ToplamSaat.ToString() + " " + item.OnayAciklama
+                        };
 
 
-                            // Matching ignores surrounding whitespace. Any other note, or none,
-                            // leaves ImagePath null, so the row has no icon.
-                            switch (item.OnayAciklama?.Trim())
-                            {
-                                case "Onayda Bekliyor":
-                                    user.ImagePath = "Wait.png";
-                                    break;
-                                case "Reddedildi":
-                                    user.ImagePath = "Cross.png";
-                                    break;
-                            }
-                            list.Add(user);
-
+                        // Matching ignores surrounding whitespace. Any other note, or none,
+                        // leaves ImagePath null, so the row has no icon.
+                        switch (item.OnayAciklama?.Trim())
+                        {
+                            case "Onayda Bekliyor":
+                                talep.ImagePath = "Wait.png";
+                                break;
+                            case "Reddedildi":
+                                talep.ImagePath = "Cross.png";
+                                break;
                         }
-                        // This replaces the {Binding} ItemsSource set in XAML.
-                        LstIzinler.ItemsSource = list;
+                        list.Add(talep);
+
                     }
+                    // This replaces the {Binding} ItemsSource set in XAML.
+                    LstIzinler.ItemsSource = list;
                 }
             }
             catch (Exception ex)

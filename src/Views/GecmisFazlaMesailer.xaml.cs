@@ -58,7 +58,7 @@ namespace MobileApp.Views
             base.OnBindingContextChanged();
             // The row is read through dynamic, so a missing property fails only at run time, when
             // the row is bound.
-            dynamic rc = BindingContext;
+            dynamic item = BindingContext;
             if (BindingContext == null) return;
 
             var grid = new Grid { ColumnSpacing = 5 };
@@ -75,10 +75,10 @@ namespace MobileApp.Views
 
             // Convert.ToDateTime accepts a DateTime or a parsable string. A null value gives
             // DateTime.MinValue.
-            var lblBaslamaTarihi = new Label { Text = Convert.ToDateTime(rc.BaslamaTarihi).ToString("dd.MM.yyyy"), VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
-            var lblBitisTarihi = new Label { Text = Convert.ToDateTime(rc.BitisTarihi).ToString("dd.MM.yyyy"), VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
-            var lblBaslamaSaati = new Label { Text = rc.BaslamaSaati, VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
-            var lblBitisSaati = new Label { Text = rc.BitisSaati, VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
+            var lblBaslamaTarihi = new Label { Text = Convert.ToDateTime(item.BaslamaTarihi).ToString("dd.MM.yyyy"), VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
+            var lblBitisTarihi = new Label { Text = Convert.ToDateTime(item.BitisTarihi).ToString("dd.MM.yyyy"), VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
+            var lblBaslamaSaati = new Label { Text = item.BaslamaSaati, VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
+            var lblBitisSaati = new Label { Text = item.BitisSaati, VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
 
             grid.Children.Add(lblTip, 0, 0);
             grid.Children.Add(lblBaslamaTarihi, 1, 0);

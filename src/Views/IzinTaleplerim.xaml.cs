@@ -42,7 +42,7 @@ namespace MobileApp.Views
                     {
                         // An entitlement row has no leave type and shows as the layout cell below
                         // draws it.
-                        var hareketListesi = new DisplayIzinTalep
+                        var talep = new DisplayIzinTalep
                         {
                             Text = item.IzinTip == null ? "İzin Hakkı (" + Convert.ToDateTime(item.BaslamaTarih).ToString("dd.MM.yyyy") + ") " + item.HakedisGun + " Gün" : item.IzinTip.Ad + " " + Convert.ToDateTime(item.BaslamaTarih).ToString("dd.MM.yyyy") + " - " + Convert.ToDateTime(item.IseBaslamaTarih).ToString("dd.MM.yyyy") + " " + item.Gun + " Gün",
                             Detail = item.OnaySira
@@ -53,22 +53,22 @@ namespace MobileApp.Views
                         switch (item.OnayStatus)
                         {
                             case 0:
-                                hareketListesi.ImagePath = "Wait.png";
+                                talep.ImagePath = "Wait.png";
                                 break;
                             case 1:
-                                hareketListesi.ImagePath = "Wait.png";
+                                talep.ImagePath = "Wait.png";
                                 break;
                             case 2:
-                                hareketListesi.ImagePath = "Wait.png";
+                                talep.ImagePath = "Wait.png";
                                 break;
                             case 3:
-                                hareketListesi.ImagePath = "Cross.png";
+                                talep.ImagePath = "Cross.png";
                                 break;
                             case 4:
-                                hareketListesi.ImagePath = "Check.png";
+                                talep.ImagePath = "Check.png";
                                 break;
                         }
-                        Liste.Add(hareketListesi);
+                        Liste.Add(talep);
                     }
 
                     // This replaces the {Binding} set in XAML, so later BindingContext changes no
@@ -142,30 +142,30 @@ namespace MobileApp.Views
                 // instead of a four-column leave row.
                 if (item.IzinTip != null)
                 {
-                    var stack = new Grid
+                    var grid = new Grid
                     {
                         ColumnSpacing = 5
 
                     };
                     // Four equal star columns give the type, start, return and day labels a
                     // quarter of the width each.
-                    stack.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
-                    stack.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
-                    stack.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
-                    stack.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                    grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                    grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                    grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                    grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
 
 
-                    var label = new Label() { Text = item.IzinTip.Ad, VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
-                    var label3 = new Label() { Text = Convert.ToDateTime(item.BaslamaTarih).ToString("dd.MM.yyyy"), VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
-                    var label4 = new Label() { Text = Convert.ToDateTime(item.IseBaslamaTarih).ToString("dd.MM.yyyy"), VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
-                    var label5 = new Label() { Text = item.Gun + " Gün", VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
+                    var izinLabel = new Label() { Text = item.IzinTip.Ad, VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
+                    var ilkLabel = new Label() { Text = Convert.ToDateTime(item.BaslamaTarih).ToString("dd.MM.yyyy"), VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
+                    var iseBaslamaLabel = new Label() { Text = Convert.ToDateTime(item.IseBaslamaTarih).ToString("dd.MM.yyyy"), VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
+                    var gunLabel = new Label() { Text = item.Gun + " Gün", VerticalOptions = LayoutOptions.CenterAndExpand, HorizontalOptions = LayoutOptions.CenterAndExpand };
 
-                    stack.Children.Add(label, 0, 0);
-                    stack.Children.Add(label3, 1, 0);
-                    stack.Children.Add(label4, 2, 0);
-                    stack.Children.Add(label5, 3, 0);
+                    grid.Children.Add(izinLabel, 0, 0);
+                    grid.Children.Add(ilkLabel, 1, 0);
+                    grid.Children.Add(iseBaslamaLabel, 2, 0);
+                    grid.Children.Add(gunLabel, 3, 0);
 
-                    View = stack;
+                    View = grid;
                 }
                 else
                 {

@@ -125,13 +125,13 @@ namespace MobileApp.Views
                         ClassId = rslMesajs[i].Id+","+i
                     };
                     
-                    var recognizer2 = new SwipeGestureRecognizer()
+                    var swipeRecognizer = new SwipeGestureRecognizer()
                     {
                         Direction = SwipeDirection.Left,
                         CommandParameter = rslMesajs[i].Id+","+i
                     };
-                    recognizer2.Swiped += OnSwiped;
-                    boxView.GestureRecognizers.Add(recognizer2);
+                    swipeRecognizer.Swiped += OnSwiped;
+                    boxView.GestureRecognizers.Add(swipeRecognizer);
                     
 
                     if (!rslMesajs[i].IsRead)
@@ -155,8 +155,8 @@ namespace MobileApp.Views
 
         private async void MesajSec(object sender,EventArgs e)
         {
-            var grd = (StackLayout)sender;
-            var recognizer = (TapGestureRecognizer)grd.GestureRecognizers[0];
+            var stl = (StackLayout)sender;
+            var recognizer = (TapGestureRecognizer)stl.GestureRecognizers[0];
             int mesajId = Convert.ToInt32(recognizer.CommandParameter);
             
             

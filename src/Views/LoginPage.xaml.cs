@@ -159,36 +159,36 @@ namespace MobileApp.Views
 
             Device.BeginInvokeOnMainThread(() =>
             {
-                string txt1 = result.Text.Replace(' ', '+');
+                string qrText = result.Text.Replace(' ', '+');
 
-                if (!StringCipher.IsBase64(txt1))
+                if (!StringCipher.IsBase64(qrText))
                 {
                     this.DisplayAlert("QR Result", "Bağlantı adresi bulunamadı", "Ok");
                     return;
                 }
                 else
                 {
-                    string txt = StringCipher.Decrypt(txt1, "<qr-passphrase>");
+                    string qrContent = StringCipher.Decrypt(qrText, "<qr-passphrase>");
 
-                    if (txt.IndexOf('*') < 0)
+                    if (qrContent.IndexOf('*') < 0)
                     {
                         this.DisplayAlert("QR Result", "Bağlantı adresi bulunamadı", "Ok");
                     }
                     else
                     {
-                        string[] url = txt.Split('*');
+                        string[] parts = qrContent.Split('*');
 
-                        switch (url.Length)
+                        switch (parts.Length)
                         {
                             case (1):
                                 {
-                                    Settings.ConnectionUrl = url[0];
+                                    Settings.ConnectionUrl = parts[0];
                                     break;
                                 }
                             case (2):
                                 {
-                                    Settings.ConnectionUrl = url[0];
-                                    Settings.Username = url[1];
+                                    Settings.ConnectionUrl = parts[0];
+                                    Settings.Username = parts[1];
                                     Settings.Password = "";
                                     break;
                                 }

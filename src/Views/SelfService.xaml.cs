@@ -52,14 +52,14 @@ namespace MobileApp.Views
 
                 StackLayout stcItem = StcItemOlustur(veri);
 
-                Image imgST = new Image()
+                Image imgUst = new Image()
                 {
                     Source = "SsUst.png",
                     HorizontalOptions = LayoutOptions.FillAndExpand,
                     Aspect = Aspect.AspectFill
                 };
 
-                Image imgSt2 = new Image()
+                Image imgAlt = new Image()
                 {
                     Source = "SsAlt.png",
                     HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -69,9 +69,9 @@ namespace MobileApp.Views
                 stcMaster.Children.Add(stcItem);
                 // Each entry is framed by a top and a bottom background image within the single
                 // vertical stack.
-                stc.Children.Add(imgST);
+                stc.Children.Add(imgUst);
                 stc.Children.Add(stcMaster);
-                stc.Children.Add(imgSt2);
+                stc.Children.Add(imgAlt);
             }
 
             // Assigning new content replaces the whole previous list at once.

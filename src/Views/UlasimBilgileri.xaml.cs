@@ -46,7 +46,7 @@ namespace MobileApp.Views
 
 
             // Clearing the selection lets the same contact be tapped again later; setting it to
-            // null re-raises ItemSelected, which the null check on line 41 ignores.
+            // null re-raises ItemSelected, which the null check above ignores.
             Lst.SelectedItem = null;
         }
     }
