@@ -141,13 +141,13 @@ namespace MobileApp.Provider
         {
             var client = GetClient();
             var postObject = JsonConvert.SerializeObject(approval, JsonConvert.DefaultSettings());
-            HttpContent c = new StringContent(postObject);
-            c.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
+            HttpContent content = new StringContent(postObject);
+            content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
             // PostAsync does not throw on an error status. Whatever body comes back is
             // deserialized as a Result, and a non-JSON body throws during deserialization.
-            var responseStr = await client.PostAsync(_url + "api/apiTest/OnayRed/", c);
+            var response = await client.PostAsync(_url + "api/apiTest/OnayRed/", content);
 
-            var result = await responseStr.Content.ReadAsStringAsync();
+            var result = await response.Content.ReadAsStringAsync();
 
             return JsonConvert.DeserializeObject<Result>(result);
         }
@@ -174,16 +174,16 @@ namespace MobileApp.Provider
             // unless the app has assigned it before this point. The same holds for every POST
             // here.
             var postObject = JsonConvert.SerializeObject(personelIzin, JsonConvert.DefaultSettings());
-            HttpContent c = new StringContent(postObject);
-            c.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
+            HttpContent content = new StringContent(postObject);
+            content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
             var kaydetUrl = "api/apiTest/IzinKaydet/";
             if (ozelIzinKontrolEt)
             {
                 kaydetUrl = "api/apiTest/IzinKaydetOzelKontrol/";
             }
-            var responseStr = await client.PostAsync(_url + kaydetUrl, c);
+            var response = await client.PostAsync(_url + kaydetUrl, content);
 
-            var result = await responseStr.Content.ReadAsStringAsync();
+            var result = await response.Content.ReadAsStringAsync();
 
             return JsonConvert.DeserializeObject<Result>(result);
         }
@@ -213,11 +213,11 @@ namespace MobileApp.Provider
         {
             var client = GetClient();
             var postObject = JsonConvert.SerializeObject(personelIzin, JsonConvert.DefaultSettings());
-            HttpContent c = new StringContent(postObject);
-            c.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
-            var responseStr = await client.PostAsync(_url + "api/apiTest/GetKalanOzelHakedis/", c);
+            HttpContent content = new StringContent(postObject);
+            content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
+            var response = await client.PostAsync(_url + "api/apiTest/GetKalanOzelHakedis/", content);
 
-            var result = await responseStr.Content.ReadAsStringAsync();
+            var result = await response.Content.ReadAsStringAsync();
 
             return JsonConvert.DeserializeObject<Result<double>>(result);
         }
@@ -237,11 +237,11 @@ namespace MobileApp.Provider
         {
             var client = GetClient();
             var postObject = JsonConvert.SerializeObject(fazlaMesaiTalep, JsonConvert.DefaultSettings());
-            HttpContent c = new StringContent(postObject);
-            c.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
-            var responseStr = await client.PostAsync(_url + "api/apiTest/FazlaMesaiTalep/", c);
+            HttpContent content = new StringContent(postObject);
+            content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
+            var response = await client.PostAsync(_url + "api/apiTest/FazlaMesaiTalep/", content);
 
-            var result = await responseStr.Content.ReadAsStringAsync();
+            var result = await response.Content.ReadAsStringAsync();
 
             return JsonConvert.DeserializeObject<Result>(result);
         }
@@ -383,11 +383,11 @@ namespace MobileApp.Provider
         {
             var client = GetClient();
             var postObject = JsonConvert.SerializeObject(mobilBelgeTalep, JsonConvert.DefaultSettings());
-            HttpContent c = new StringContent(postObject);
-            c.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
-            var responseStr = await client.PostAsync(_url + "api/apiTest/MobilBelgeTalep/", c);
+            HttpContent content = new StringContent(postObject);
+            content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
+            var response = await client.PostAsync(_url + "api/apiTest/MobilBelgeTalep/", content);
 
-            var result = await responseStr.Content.ReadAsStringAsync();
+            var result = await response.Content.ReadAsStringAsync();
 
             return JsonConvert.DeserializeObject<Result>(result);
         }
@@ -403,11 +403,11 @@ namespace MobileApp.Provider
         {
             var client = GetClient();
             var postObject = JsonConvert.SerializeObject(approval, JsonConvert.DefaultSettings());
-            HttpContent c = new StringContent(postObject);
-            c.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
-            var responseStr = await client.PostAsync(_url + "api/apiTest/BelgeOnaylaReddet/", c);
+            HttpContent content = new StringContent(postObject);
+            content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
+            var response = await client.PostAsync(_url + "api/apiTest/BelgeOnaylaReddet/", content);
 
-            var result = await responseStr.Content.ReadAsStringAsync();
+            var result = await response.Content.ReadAsStringAsync();
 
             return JsonConvert.DeserializeObject<Result>(result);
         }
@@ -445,11 +445,11 @@ namespace MobileApp.Provider
         {
             var client = GetClient();
             var postObject = JsonConvert.SerializeObject(personelKonum, JsonConvert.DefaultSettings());
-            HttpContent c = new StringContent(postObject);
-            c.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
-            var responseStr = await client.PostAsync(_url + "api/apiTest/KonumKaydet/", c);
+            HttpContent content = new StringContent(postObject);
+            content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
+            var response = await client.PostAsync(_url + "api/apiTest/KonumKaydet/", content);
 
-            var result = await responseStr.Content.ReadAsStringAsync();
+            var result = await response.Content.ReadAsStringAsync();
 
             return JsonConvert.DeserializeObject<Result>(result);
         }
@@ -466,11 +466,11 @@ namespace MobileApp.Provider
             var client = GetClient();
 
             var postObject = JsonConvert.SerializeObject(dto, JsonConvert.DefaultSettings());
-            HttpContent c = new StringContent(postObject);
-            c.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
-            var responseStr = await client.PostAsync(_url + "api/apiTest/GunHesapla/", c);
+            HttpContent content = new StringContent(postObject);
+            content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
+            var response = await client.PostAsync(_url + "api/apiTest/GunHesapla/", content);
 
-            var result = await responseStr.Content.ReadAsStringAsync();
+            var result = await response.Content.ReadAsStringAsync();
 
             return JsonConvert.DeserializeObject<Result<GunHesap>>(result);
         }
